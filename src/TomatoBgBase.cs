@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class TomatoBgBase : MonoBehaviour {
+
+	// Use this for initialization
+	void Awake () {
+	}
+
+	void Start () {
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	}
+}
