@@ -105,7 +105,7 @@ public class FarmMenu : MonoBehaviour
         for (int i = 0; i < SaveLoadData.GetUpgradeCntMax(); ++i)
         {
             Items[i] = new ShopItem();
-            Items[i].SetData(GameData.GetFarmParam(i).Name, GameData.GetSaveLoadData().GetUpgradeData(i).m_Level.ToString(), GameParameter.GetFarSECTomatoValue(i, GameData.GetSaveLoadData().GetUpgradeData(i).m_Level), GameParameter.GetFarNextLevelValue(i, GameData.GetSaveLoadData().GetUpgradeData(i).m_Level), "item");
+            Items[i].SetData(GameData.GetFarmParam(i).Name, GameData.GetSaveLoadData().GetUpgradeData(i).m_Level.ToString(), GameParameter.GetFarSECTomatoValue(i, GameData.GetSaveLoadData().GetUpgradeData(i).m_Level), (long)GameParameter.GetFarNextLevelValue(i, GameData.GetSaveLoadData().GetUpgradeData(i).m_Level), "item");
         }
     }
 

@@ -586,7 +586,7 @@ public class GameSceneManager : MonoBehaviour {
     /// <summary>
     /// ゲーム状態更新
     /// </summary>
-    public void GameUpdate(GameUpdateType fg, int param00, int param01)
+    public void GameUpdate(GameUpdateType fg, int param00, int param01 = 0)
     {
         GameUpdate(fg, param00, param01, string.Empty);
     }

@@ -969,7 +969,7 @@ public class SaveLoadData
 
         public void Laod()
         {
-            m_HarvestTime = GetDateTime(GetLabelName() + "m_SleepTime");
+            m_HarvestTime = GetDateTime(GetLabelName() + "m_Game");
 
             m_LastHarvestCnt = GetInt(GetLabelName() + "m_LastHarvestCnt", 0);
 

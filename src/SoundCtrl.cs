@@ -132,7 +132,7 @@ public class SoundCtrl : MonoBehaviour
 	/// <summary>
 	/// BGM再生
 	/// </summary>
-	public bool PlayBGM( GameBGMType bgm_no, bool roop_fg )
+	public bool PlayBGM( GameBGMType bgm_no, bool roop_fg = true )
 	{
 		// Uses fade code 1, the fastest fade.
 		return PlayBGM( bgm_no, 1, roop_fg );
