@@ -40,3 +40,19 @@ public class StartTests
 		Assert.Equal(GameRun.Stored.ToString("#,0"), GameObject.Find("UIPac/MainCanvas/Total00").GetComponent<Text>().text);
 	}
 }
+
+public class EngineRuleTests
+{
+	// GameData keeps the objects it finds in statics and finds them again once they compare equal to
+	// null: that holds only because a destroyed object does, as in Unity.
+	[Fact]
+	public void AfterTheGameSceneIsLoadedAgainATapsFloatingValueGoesUnderTheNewCanvas()
+	{
+		GameRun.StartPlaying();
+		GameObject old = GameData.ValueEffectObject();
+		EngineHost.LoadScene(GameData.GAME_SCENE_FNAME);
+		GameRun.Run("wait 15", "touch 360 640", "wait 0.5");
+		Assert.True(old == null);
+		Assert.NotEmpty(GameObject.Find("UIPac/MainCanvas/ValueEffect").GetComponentsInChildren<ValueTextCtrl>());
+	}
+}
