@@ -114,12 +114,10 @@ public class DispTextCtrl : MonoBehaviour {
 				}
 				//秒間表示
 				if( count_data.GetSecTomatValue() > m_disp_sec_value ) {
-					// No extra 1 here, so a gap of 1 halves to 0 and the per-second count can stay
-					// one short of its value.
-					m_disp_sec_value += (count_data.GetSecTomatValue() - m_disp_sec_value)/2;
+					m_disp_sec_value += (count_data.GetSecTomatValue() - m_disp_sec_value)/2+1;
 				}
 				else if( count_data.GetSecTomatValue() < m_disp_sec_value ) {
-					m_disp_sec_value -= (m_disp_sec_value - count_data.GetSecTomatValue())/2;
+					m_disp_sec_value -= (m_disp_sec_value - count_data.GetSecTomatValue())/2+1;
 				}
 				//素材表示数
 				Text text_ob00 = m_TotalValueObj00.GetComponent<Text>();

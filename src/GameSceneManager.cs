@@ -762,14 +762,17 @@ public class GameSceneManager : MonoBehaviour {
                         // Packs 0 to 2 grant the fixed amount from the table.
                         add_num2 = (ulong)param2.EffectContents;
                         GameData.GetSaveLoadData().GetEventData().m_PurchaseMReserv00 = (ulong)(add_num2);
+                        GameData.GetSaveLoadData().GetCountData().m_PurchaseM00 = true;
                         break;
                     case 1:
                         add_num2 = (ulong)param2.EffectContents;
                         GameData.GetSaveLoadData().GetEventData().m_PurchaseMReserv01 = (ulong)(add_num2);
+                        GameData.GetSaveLoadData().GetCountData().m_PurchaseM01 = true;
                         break;
                     case 2:
                         add_num2 = (ulong)param2.EffectContents;
                         GameData.GetSaveLoadData().GetEventData().m_PurchaseMReserv02 = (ulong)(add_num2);
+                        GameData.GetSaveLoadData().GetCountData().m_PurchaseM02 = true;
                         break;
                     case 3:
                         // Packs 3 to 5 grant the table value in hours of current income. With 2
@@ -777,14 +780,17 @@ public class GameSceneManager : MonoBehaviour {
                         // to whole seconds before the multiply.
                         add_num2 = (ulong)((param2.EffectContents * 3600f)) * GameData.GetSECTotalTomatoValue();
                         GameData.GetSaveLoadData().GetEventData().m_PurchaseMReserv03 = (ulong)(add_num2);
+                        GameData.GetSaveLoadData().GetCountData().m_PurchaseM03 = true;
                         break;
                     case 4:
                         add_num2 = (ulong)((param2.EffectContents * 3600f)) * GameData.GetSECTotalTomatoValue();
                         GameData.GetSaveLoadData().GetEventData().m_PurchaseMReserv04 = (ulong)(add_num2);
+                        GameData.GetSaveLoadData().GetCountData().m_PurchaseM04 = true;
                         break;
                     case 5:
                         add_num2 = (ulong)((param2.EffectContents * 3600f)) * GameData.GetSECTotalTomatoValue();
                         GameData.GetSaveLoadData().GetEventData().m_PurchaseMReserv05 = (ulong)(add_num2);
+                        GameData.GetSaveLoadData().GetCountData().m_PurchaseM05 = true;
                         break;
 
                     //ムービー広告を見て応援
@@ -797,6 +803,7 @@ public class GameSceneManager : MonoBehaviour {
                             GameData.GetSaveLoadData().GetEventData().m_MovieAdReserv00 = (ulong)(param2.EffectContents);
                         }
                         GameData.GetSaveLoadData().GetEventData().m_MovieAdTime00 = GameData.GetNowDayTime(); 
+                        GameData.GetSaveLoadData().GetCountData().m_MovieAd00 = true;
                         break;
                     case 7:
                         if (GameData.GetSaveLoadData().GetEventData().m_MovieAdTime01.AddHours(2) < GameData.GetNowDayTime())
@@ -804,6 +811,7 @@ public class GameSceneManager : MonoBehaviour {
                             GameData.GetSaveLoadData().GetEventData().m_MovieAdReserv01 = (ulong)(param2.EffectContents);
                         }
                         GameData.GetSaveLoadData().GetEventData().m_MovieAdTime01 = GameData.GetNowDayTime();
+                        GameData.GetSaveLoadData().GetCountData().m_MovieAd01 = true;
                         break;
                     default:
                         break;
@@ -1251,7 +1259,7 @@ public class GameSceneManager : MonoBehaviour {
 
         //アイテムイベント　条件は畑のランクアップ
         int item_counts = 0;
-        for (int lop = 0; lop < SaveLoadData.GetSpecialCntMax(); lop++)
+        for (int lop = 0; lop < SaveLoadData.GetItemCntMax(); lop++)
         {
             if (GameData.GetSaveLoadData().GetItemData(lop).m_Fg)
                 item_counts++;
