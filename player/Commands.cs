@@ -193,6 +193,8 @@ public static class Commands
 			if (text != null && text.enabled) Print(e.Value + " = " + (text.text ?? "").Replace("\n", "\\n"));
 			var b = e.Key.GetComponent<Button>();
 			if (b != null && b.enabled) Print(e.Value + " [button]" + (b.interactable ? "" : " (not interactable)") + (Covered(e.Key) ? " (covered)" : ""));
+			var sl = e.Key.GetComponent<Slider>();
+			if (sl != null) Print(e.Value + " [slider " + sl.value.ToString("0.##", CultureInfo.InvariantCulture) + "]");
 		}
 	}
 

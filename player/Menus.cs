@@ -1,6 +1,7 @@
 // Stands in for the Unity player's scene "gamemain_ad", menu part: the MenuCanvas with its four menus, the
 // help and listing panels, and the main canvas buttons that open the menus.
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 public static partial class Scenes
@@ -49,12 +50,24 @@ public static partial class Scenes
 		var bar = Ui("MenuButtons", mainCanvas).transform;
 		var shopTab = shop.GetComponent<Tab>();
 		var multiTab = multi.GetComponent<Tab>();
-		Btn("FarmBtn", bar, () => menu.OpenMenu(0), farm.SetMenu, farm.ScrollConntent.GetComponent<ScrollViewEvent>().SetPosition);
-		Btn("ShopBtn", bar, () => menu.OpenMenu(1), shop.SetMenuTomato, () => shopTab.SetTab(0), shop.tomatoGrid.GetComponent<ScrollViewEvent>().SetPosition);
-		Btn("MultiBtn", bar, () => menu.OpenMenu(2), multi.SetStatsMenu, () => multiTab.SetTab(0), multi.statsGrid.GetComponent<ScrollViewEvent>().SetPosition);
-		Btn("OptionBtn", bar, () => menu.OpenMenu(3), option.SetOptionMenu);
+		MenuSetup = new[] {
+			new UnityAction[] { farm.SetMenu, farm.ScrollConntent.GetComponent<ScrollViewEvent>().SetPosition },
+			new UnityAction[] { shop.SetMenuTomato, () => shopTab.SetTab(0), shop.tomatoGrid.GetComponent<ScrollViewEvent>().SetPosition },
+			new UnityAction[] { multi.SetStatsMenu, () => multiTab.SetTab(0), multi.statsGrid.GetComponent<ScrollViewEvent>().SetPosition },
+			new UnityAction[] { option.SetOptionMenu } };
+		string[] names = { "FarmBtn", "ShopBtn", "MultiBtn", "OptionBtn" };
+		for (int i = 0; i < names.Length; i++)
+		{
+			int id = i;
+			AddCalls(Btn(names[i], bar, () => menu.OpenMenu(id)), MenuSetup[i]);
+		}
 		return shop.GetComponent<MoneyShop>();
 	}
+
+	// Each menu's own set-up after OpenMenu(index), on its open button and on the test canvas button of that index.
+	static UnityAction[][] MenuSetup;
+
+	static void AddCalls(Button b, UnityAction[] calls) { foreach (var c in calls) b.onClick.AddListener(c); }
 
 	static FarmMenu FarmMenu(Transform parent)
 	{

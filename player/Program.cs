@@ -19,6 +19,7 @@ public static class Program
 			{
 				case "--prefs": EngineHost.PrefsFolder = args[++i]; break;
 				case "--network": EngineHost.Network = true; break;
+				case "--debug": GameSceneManager.m_DebugFg = true; break;
 				case "--www-host": EngineHost.WwwHost = args[++i]; break;
 				default: script = args[i]; break;
 			}

@@ -144,7 +144,9 @@ public static partial class Scenes
 		var ui = Go("UIPac").transform;
 		var main = MainCanvas(ui, gsm);
 		var money = MenuCanvas(ui, main.transform);
-		DebugCanvas(ui);
+		// The scene's debug objects (switched on by GameSceneManager.Awake): the test canvas, in a debug start only.
+		var test = DebugCanvas(ui, gsm);
+		if (GameSceneManager.m_DebugFg) gsm.m_ActiveTestObjetc = new[] { test };
 
 		Ads();
 		money.storeManager = Go("StoreManager").AddComponent<StoreManager>();
@@ -262,8 +264,8 @@ public static partial class Scenes
 		fp.m_ChengeBtN = Btn("NextBtn", panel.transform, () => fp.ChangePanel(1)).gameObject;
 	}
 
-	// Debug canvas of the scene, left inactive (TestCanvas buttons open menus by index).
-	static void DebugCanvas(Transform ui)
+	// Debug canvas of the scene, left inactive (TestCanvas buttons open menus by index; DebugBtn toggles DebugDraw).
+	static GameObject DebugCanvas(Transform ui, GameSceneManager gsm)
 	{
 		var g = CanvasGo("TestCanvas", ui, false);
 		var tc = g.AddComponent<TestCanvas>();
@@ -273,8 +275,10 @@ public static partial class Scenes
 		for (int i = 0; i < 4; i++)
 		{
 			int id = i;
-			Btn("TestBtn" + i, g.transform, () => tc.OnTapTEstBtn(id));
+			AddCalls(Btn("TestBtn" + i, g.transform, () => tc.OnTapTEstBtn(id)), MenuSetup[id]);
 		}
+		Btn("DebugBtn", g.transform, () => gsm.OnDebug(0));
+		return g;
 	}
 
 	static void Ads()
