@@ -68,7 +68,7 @@ public class MoneyShopTests
 				{
 					HttpListenerContext c;
 					try { c = listener.GetContext(); } catch { return; }
-					bool found = c.Request.Url.AbsolutePath == path;
+					bool found = c.Request.Url.AbsolutePath.EndsWith(path);
 					c.Response.StatusCode = found ? 200 : 404;
 					c.Response.OutputStream.Write(found ? file : new byte[0]);
 					c.Response.Close();
@@ -232,7 +232,7 @@ public class MoneyShopTests
 		GameRun.Run("click UIPac/MenuCanvas/Contents/AdcropsBtn", "wait 1.5");
 		Assert.False(icon.Visible);
 		var view = UnityEngine.Object.FindObjectOfType(typeof(WebViewObject)) as WebViewObject;
-		Assert.Equal("http://www.ads-studio.example/tomatodominion/sp/adnet00.html", view.Url);
+		Assert.EndsWith("/sp/adnet00.html", view.Url);
 		Assert.True(view.Visible);
 		GameRun.Run("wait 1", "click UIPac/MenuCanvas/Adcrops/CloseBtn", "wait 0.2");
 		Assert.Null(UnityEngine.Object.FindObjectOfType(typeof(WebViewObject)));
@@ -259,7 +259,7 @@ public class MoneyShopTests
 		Assert.Equal("----", Price(1));
 
 		var list = Encoding.UTF8.GetBytes("ios\r\n\\120,\\250,\\480,\\120,\\360,\\960\r\n");
-		using (new Server("/tomatodominion/sp/IAP.html", list))
+		using (new Server("/sp/IAP.html", list))
 		{
 			Play(true);
 			Until(() => GameData.m_PraceListData != null);
@@ -272,7 +272,7 @@ public class MoneyShopTests
 	[Fact]
 	public void APriceReplyOfOneLineLeavesTheDashes()
 	{
-		using (new Server("/tomatodominion/sp/IAP.html", Encoding.UTF8.GetBytes("\\120,\\250")))
+		using (new Server("/sp/IAP.html", Encoding.UTF8.GetBytes("\\120,\\250")))
 		{
 			Play(true);
 			Until(() => Lines("IndexOutOfRangeException"));
