@@ -118,6 +118,9 @@ public static partial class Scenes
 	// ---- game ----
 	static void Game()
 	{
+		// The farm panel comes first: its Awake wakes the farms, and Starts run in the order Awake ended, so
+		// FarCtrlNN.Start sets m_FarID before GameSceneManager.Start restarts the shown farm (ReStartAPP).
+		var farmPanel = Ui("FarmPanel", null);
 		var sm = Go("SceneManager");
 		var gsm = sm.AddComponent<GameSceneManager>();
 		sm.AddComponent<UICtrl>();
@@ -142,7 +145,7 @@ public static partial class Scenes
 		gsm.m_TomatObject = Tomato();
 
 		var ui = Go("UIPac").transform;
-		var main = MainCanvas(ui, gsm);
+		var main = MainCanvas(ui, gsm, farmPanel);
 		var money = MenuCanvas(ui, main.transform);
 		// The scene's debug objects (switched on by GameSceneManager.Awake): the test canvas, in a debug start only.
 		var test = DebugCanvas(ui, gsm);
@@ -193,14 +196,14 @@ public static partial class Scenes
 		return tomato;
 	}
 
-	static GameObject MainCanvas(Transform ui, GameSceneManager gsm)
+	static GameObject MainCanvas(Transform ui, GameSceneManager gsm, GameObject farmPanel)
 	{
 		var mc = CanvasGo("MainCanvas", ui);
 		mc.AddComponent<GameCanvasCtrl>();
 		var disp = mc.AddComponent<DispTextCtrl>();
 		var t = mc.transform;
 		Img("Back", t);
-		Farms(t);
+		Farms(t, farmPanel);
 		Ui("Furts", t);
 		Ui("ValueEffect", t);
 		Ui("Bonus", t);
@@ -217,9 +220,9 @@ public static partial class Scenes
 		return mc;
 	}
 
-	static void Farms(Transform canvas)
+	static void Farms(Transform canvas, GameObject panel)
 	{
-		var panel = Ui("FarmPanel", canvas);
+		panel.transform.SetParent(canvas, false);
 		var fp = panel.AddComponent<FarPanelCtrl>();
 		var set = Ui("FarmSet", panel.transform).transform;
 		Func<GameObject, FarCtrlBase>[] add = {
