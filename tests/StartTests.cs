@@ -13,6 +13,7 @@ public class StartTests
 		Assert.Null(GameObject.Find("TitleSceneManager"));
 		Assert.NotNull(GameData.GetGameSceneManager());
 		Assert.NotNull(GameData.GetTomatoCamera());
+		Assert.NotNull(GameData.GetMainCameraObject());
 		Assert.NotNull(GameData.GetTomatObject());
 		Assert.NotNull(GameData.GetGameCanvasCtrl());
 		Assert.NotNull(GameData.GetDispTextCtrl());
