@@ -78,9 +78,9 @@ public static partial class Scenes
 		a.clips[trigger] = action;
 	}
 
-	static GameObject Sprite3D(string name, Transform parent, bool active = true)
+	static GameObject Sprite3D(string name, Transform parent)
 	{
-		var g = Go(name, parent, active);
+		var g = Go(name, parent);
 		g.AddComponent<SpriteRenderer>().sprite = Spr(name);
 		return g;
 	}

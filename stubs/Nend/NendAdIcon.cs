@@ -5,14 +5,14 @@ using UnityEngine;
 
 namespace NendUnityPlugin.Common
 {
-	public enum ComplexUnit { PIXEL, DIP }
+	public enum ComplexUnit { PIXEL }
 }
 
 namespace NendUnityPlugin.Layout
 {
 	using NendUnityPlugin.Common;
 
-	public enum Orientation { VERTICAL, HORIZONTAL }
+	public enum Orientation { VERTICAL }
 
 	public class NendAdIconLayoutBuilder
 	{

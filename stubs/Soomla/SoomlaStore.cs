@@ -9,11 +9,7 @@ namespace Soomla.Store
 {
 	public interface IStoreAssets
 	{
-		int GetVersion();
-		VirtualCurrency[] GetCurrencies();
-		VirtualCurrencyPack[] GetCurrencyPacks();
 		VirtualGood[] GetGoods();
-		VirtualCategory[] GetCategories();
 	}
 
 	// Every good here is bought through the app store, so the market item is not kept.

@@ -1,5 +1,5 @@
 // Stand-in for the engine's built-in components (UnityEngine.dll). Nothing is drawn, simulated or heard:
-// Camera maps screen points onto an orthographic view; SphereCollider/BoxCollider answer Physics.Raycast;
+// Camera maps screen points onto an orthographic view; SphereCollider answers Physics.Raycast;
 // Rigidbody, Renderer, Material, Texture, Sprite, ParticleSystem, Canvas and CanvasGroup keep only the state
 // the game reads; AudioSource.Play prints "play CLIP"; Animator.SetTrigger runs a host-registered action;
 // GUI, GUILayout and GUIUtility draw nothing (GUI.matrix is still computed).
@@ -13,21 +13,6 @@ namespace UnityEngine
 	{
 		public float orthographicSize = 5f;
 		public bool orthographic = true;
-		public static Camera main
-		{
-			get
-			{
-				Camera first = null;
-				foreach (var go in Engine.SceneObjects(false))
-					foreach (var c in go.m_Components)
-						if (c is Camera cam && cam.enabled)
-						{
-							if (go.tag == "MainCamera") return cam;
-							first = first ?? cam;
-						}
-				return first;
-			}
-		}
 		Vector3 Map(Vector3 p) => transform.position + new Vector3((p.x - Screen.width / 2f) / (Screen.height / 2f) * orthographicSize, (p.y - Screen.height / 2f) / (Screen.height / 2f) * orthographicSize, 0);
 		public Ray ScreenPointToRay(Vector3 p) => new Ray(Map(p), Vector3.forward);
 		public Vector3 ScreenToWorldPoint(Vector3 p) { var w = Map(p); w.z = p.z; return w; }
@@ -55,27 +40,6 @@ namespace UnityEngine
 		}
 	}
 
-	public class BoxCollider : Collider
-	{
-		public Vector3 center, size = Vector3.one;
-		internal override bool Intersect(Vector3 o, Vector3 d, out float t)
-		{
-			var inv = Quaternion.Inverse(transform.rotation);
-			Vector3 s = transform.lossyScale, lo = inv * (o - transform.position), ld = inv * d, c = Vector3.Scale(center, s), h = Vector3.Scale(size, s) * 0.5f;
-			float[] O = { lo.x, lo.y, lo.z }, D = { ld.x, ld.y, ld.z }, C = { c.x, c.y, c.z }, H = { Math.Abs(h.x), Math.Abs(h.y), Math.Abs(h.z) };
-			float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
-			t = 0;
-			for (int i = 0; i < 3; i++)
-			{
-				if (Math.Abs(D[i]) < 1E-9f) { if (O[i] < C[i] - H[i] || O[i] > C[i] + H[i]) return false; continue; }
-				float t1 = (C[i] - H[i] - O[i]) / D[i], t2 = (C[i] + H[i] - O[i]) / D[i];
-				tmin = Math.Max(tmin, Math.Min(t1, t2)); tmax = Math.Min(tmax, Math.Max(t1, t2));
-			}
-			t = tmin;
-			return tmin <= tmax && tmin >= 0;
-		}
-	}
-
 	public struct RaycastHit
 	{
 		internal Collider m_Collider;
@@ -84,11 +48,7 @@ namespace UnityEngine
 		public Transform transform => m_Collider?.transform;
 	}
 
-	public class Collision
-	{
-		public Collider collider;
-		public GameObject gameObject => collider?.gameObject;
-	}
+	public class Collision { }
 
 	// The nearest enabled collider on an active object.
 	public static class Physics
@@ -138,7 +98,6 @@ namespace UnityEngine
 	// material gives this renderer its own copy of a shared material on first use, as in Unity.
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		Material m_Material;
 		[NonSerialized] bool m_OwnMaterial;
 		public Material sharedMaterial { get => m_Material; set { m_Material = value; m_OwnMaterial = false; } }
@@ -167,7 +126,6 @@ namespace UnityEngine
 		public Texture mainTexture;
 		public Material(Shader shader) { this.shader = shader; name = shader?.name ?? ""; }
 		public Material(Material source) { shader = source.shader; mainTexture = source.mainTexture; m_Colors = new Dictionary<string, Color>(source.m_Colors); name = source.name; }
-		public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
 		public void SetColor(string propertyName, Color c) => m_Colors[propertyName] = c;
 		public Color GetColor(string propertyName) => m_Colors.TryGetValue(propertyName, out var c) ? c : propertyName == "_Color" ? Color.white : default;
 	}
@@ -252,10 +210,8 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		public bool loop = true, playOnAwake = true;
-		[NonSerialized] bool m_Playing;
-		public bool isPlaying => m_Playing;
-		public void Play() => m_Playing = true;
-		public void Stop() => m_Playing = false;
+		public void Play() { }
+		public void Stop() { }
 	}
 
 	public class Canvas : Behaviour
@@ -300,7 +256,6 @@ namespace UnityEngine
 	public class GUIStyleState
 	{
 		public Color textColor;
-		public Texture2D background;
 	}
 
 	// CalcSize is a plain estimate: half the font size per character, 1.2 font sizes high.
@@ -318,7 +273,6 @@ namespace UnityEngine
 	public class GUIContent
 	{
 		public string text;
-		public GUIContent() { }
 		public GUIContent(string text) { this.text = text; }
 	}
 }

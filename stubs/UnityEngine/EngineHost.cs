@@ -24,11 +24,6 @@ namespace UnityEngine
 		public static void Reset() => Engine.Reset();
 		public static void Frame() => Frame(1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 30));
 		public static void Frame(float deltaTime) => Engine.Frame(deltaTime);
-		public static void Run(float seconds)
-		{
-			double t0 = Time.s_Time, u0 = Time.s_Unscaled;
-			while ((Time.timeScale > 0 ? Time.s_Time - t0 : Time.s_Unscaled - u0) < seconds - 1E-4) Frame();
-		}
 		public static void SetMouse(Vector3 screenPos, bool down) => Input.SetMouse(screenPos, down);
 		public static void SetKey(KeyCode key, bool down) => Input.SetKey(key, down);
 		public static void Pause(bool paused) => Engine.Busy(() =>

@@ -112,8 +112,6 @@ namespace UnityEngine
 		public GameObject gameObject => m_GameObject;
 		public Transform transform => m_GameObject?.m_Transform;
 		public override string name { get => m_GameObject != null ? m_GameObject.name : base.name; set { if (m_GameObject != null) m_GameObject.name = value; else base.name = value; } }
-		public string tag { get => m_GameObject.tag; set => m_GameObject.tag = value; }
-		public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
 		public T GetComponent<T>() => m_GameObject.GetComponent<T>();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
 	}
@@ -142,9 +140,7 @@ namespace UnityEngine
 			return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, null), methodName);
 		}
 		public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(c => ReferenceEquals(c.m_Owner, this) && ReferenceEquals(c.m_Routine, routine));
-		public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(c => ReferenceEquals(c, routine));
 		public void StopCoroutine(string methodName) => Engine.StopCoroutines(c => ReferenceEquals(c.m_Owner, this) && c.m_Name == methodName);
-		public void StopAllCoroutines() => Engine.StopCoroutines(c => ReferenceEquals(c.m_Owner, this));
 		public void Invoke(string methodName, float time) => Engine.s_Invokes.Add(new Engine.Invocation { owner = this, method = methodName, time = Time.time + time, frame = Time.frameCount });
 	}
 

@@ -13,12 +13,12 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32 }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum KeyCode { Escape = 27 }
+	public enum TouchPhase { Began, Ended = 3 }
+	public enum RuntimePlatform { Android = 11 }
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
-	public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+	public enum ScreenOrientation { Portrait = 1 }
+	public enum TextureFormat { RGBA32 = 4 }
 
 	public static class Time
 	{
@@ -27,7 +27,6 @@ namespace UnityEngine
 		public static float deltaTime => Engine.s_InFixed ? fixedDeltaTime : s_Delta;
 		public static float smoothDeltaTime => s_Smooth;
 		public static float time => (float)s_Time;
-		public static float realtimeSinceStartup => (float)s_Unscaled;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float timeScale { get => s_Scale; set => s_Scale = value < 0 ? 0 : value; }
 		internal static int frameCount { get; private set; }
@@ -44,8 +43,8 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId, tapCount;
-		public Vector2 position, deltaPosition;
+		public int tapCount;
+		public Vector2 position;
 		public TouchPhase phase;
 	}
 
@@ -57,7 +56,6 @@ namespace UnityEngine
 		static readonly HashSet<KeyCode> s_Keys = new HashSet<KeyCode>(), s_KeysDownNext = new HashSet<KeyCode>(), s_KeysDown = new HashSet<KeyCode>();
 
 		public static Vector3 mousePosition => s_Mouse;
-		public static bool GetMouseButton(int button) => button == 0 && s_Held;
 		public static bool GetMouseButtonDown(int button) => button == 0 && s_Down;
 		public static bool GetMouseButtonUp(int button) => button == 0 && s_Up;
 		public static bool GetKey(KeyCode key) => s_Keys.Contains(key);
@@ -249,7 +247,7 @@ namespace UnityEngine
 	}
 
 	// A real HTTP GET on a background task; with EngineHost.WwwHost set, the URL's host[:port] is replaced.
-	public class WWW : IDisposable
+	public class WWW
 	{
 		static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 		volatile bool m_Done;
@@ -279,7 +277,6 @@ namespace UnityEngine
 		public byte[] bytes => m_Done ? m_Bytes : new byte[0];
 		public string text => m_Done ? Encoding.UTF8.GetString(m_Bytes) : "";
 		public Texture2D texture { get { var t = new Texture2D(2, 2); t.LoadImage(bytes); return t; } }
-		public void Dispose() { }
 
 		// Form URL encoding as Unity does it: space as '+', lower-case %xx for bytes outside printable ASCII
 		// and for the reserved characters.
@@ -300,7 +297,6 @@ namespace UnityEngine
 
 	public struct LayerMask
 	{
-		public int value;
 		// Unity's built-in layers; any other name gets the next free user layer (8..31) on first use.
 		static readonly List<string> s_Names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "" };
 		public static int NameToLayer(string name)
@@ -315,10 +311,9 @@ namespace UnityEngine
 	}
 
 	// The Java bridge of an Android device; calls do nothing here.
-	public class AndroidJavaClass : IDisposable
+	public class AndroidJavaClass
 	{
 		public AndroidJavaClass(string className) { }
 		public void CallStatic(string methodName, params object[] args) { }
-		public void Dispose() { }
 	}
 }

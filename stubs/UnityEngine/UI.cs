@@ -1,5 +1,5 @@
 // Stand-in for the engine's UI and event types (UnityEngine.UI, UnityEngine.Events, UnityEngine.SceneManagement).
-// Nothing is laid out or drawn: graphics keep colour, text, sprite and texture; a click is the host calling
+// Nothing is laid out or drawn: graphics keep colour, text and sprite; a click is the host calling
 // Button.onClick.Invoke(). UnityEvent listeners are plain delegates; Instantiate re-points those whose target
 // lies inside the copied tree.
 using System;
@@ -56,10 +56,7 @@ namespace UnityEngine.UI
 		public Sprite sprite;
 	}
 
-	public class RawImage : Graphic
-	{
-		public Texture texture;
-	}
+	public class RawImage : Graphic { }
 
 	public class Selectable : MonoBehaviour
 	{
