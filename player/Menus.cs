@@ -210,7 +210,6 @@ public static partial class Scenes
 		var social = Ui("Social", panel).AddComponent<SocialButton>();
 		Btn("Twitter", social.transform, social.PostTwitter);
 		Btn("Line", social.transform, social.PostLine);
-		Btn("Share", social.transform, social.PostSocial);
 		Btn("Website", social.transform, () => social.OpenWebsite("http://app.example/"));
 		var credits = Img("Credits", panel, false).gameObject;
 		var show = Btn("CreditsBtn", panel).gameObject.AddComponent<ActiveObject>();

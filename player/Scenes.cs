@@ -129,13 +129,10 @@ public static partial class Scenes
 		sm.AddComponent<PoolTexture>();
 		sm.AddComponent<FileManager>();
 		sm.AddComponent<DebugDraw>();
-		gsm.m_TouchEffectFg = false;
 		gsm.m_ActiveTestObjetc = new GameObject[0];
 
 		var cams = Go("Camera").transform;
 		var cam = Go("Main Camera tomat", cams).AddComponent<Camera>();
-		cam.orthographic = true;
-		cam.orthographicSize = 5;
 		cam.transform.position = new Vector3(0, 0, -10);
 		Go("Main Camera UI OV", cams).AddComponent<Camera>();
 

@@ -104,6 +104,7 @@ public class MoneyShop : MonoBehaviour
 
         Dialog.DialogNoEvent noEvent = () =>
         {
+            SingletonMonoBehaviour<MenuCanvas>.Instance.isEvent = false;
             dialog.Delete();
             dialog = null;
             SingletonMonoBehaviour<AdManager>.Instance.Showicon();

@@ -346,6 +346,7 @@ public class ShopMenu : MonoBehaviour {
 						Dialog SampleDialog = new Dialog();
 						SampleDialog.Create (Dialog.DIALOG_ID.ERROR_MOVIE);
 						SampleDialog.dialogYesEvent = () =>{
+							SingletonMonoBehaviour<MenuCanvas>.Instance.isEvent = false;
 							SingletonMonoBehaviour<AdManager>.Instance.Showicon();
 							SampleDialog.Delete();
 							SampleDialog = null;
@@ -396,6 +397,7 @@ public class ShopMenu : MonoBehaviour {
 						Dialog SampleDialog = new Dialog();
 						SampleDialog.Create (Dialog.DIALOG_ID.ERROR_MOVIE);
 						SampleDialog.dialogYesEvent = () =>{
+							SingletonMonoBehaviour<MenuCanvas>.Instance.isEvent = false;
 							SingletonMonoBehaviour<AdManager>.Instance.Showicon();
 							SampleDialog.Delete();
 							SampleDialog = null;
@@ -443,8 +445,8 @@ public class ShopMenu : MonoBehaviour {
 			}
 			
 			
-			// isEvent is set after every allowed purchase or ad request; the reset shown here
-			// happens only in the bonus-error dialog handler.
+			// isEvent is set after every allowed purchase or ad request; the dialog handlers
+			// that end the flow clear it.
 			SingletonMonoBehaviour<MenuCanvas>.Instance.isEvent = true;
 			
 			

@@ -1,5 +1,6 @@
 /// <summary>
-/// Stats menu items (MultiMenu), by row index; MAX stays last.
+/// Stats menu items (MultiMenu), by row index; MAX stays last. MultiMenu shows rows
+/// 0 .. MAX-2, so SPARE keeps EVENTTAP among them.
 /// </summary>
 public enum StatsType
 {
@@ -11,5 +12,6 @@ public enum StatsType
 	SPECIALPLANT,
 	ACHIEVEMENT,
 	EVENTTAP,
+	SPARE,
 	MAX
 }

@@ -1,6 +1,9 @@
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Starts the game the way the player does (its scenes, prefabs and commands) on a fresh PlayerPrefs
 // folder, with frames run as fast as they go, and keeps what the game prints.
@@ -16,6 +19,7 @@ static class GameRun
 		EngineHost.PrefsFolder = prefs ?? Directory.CreateTempSubdirectory().FullName;
 		EngineHost.Network = network;
 		GameData.m_PraceListData = null;
+		GameData.m_debug_add_day = 0;
 		Output.Clear();
 		EngineHost.Output = Output.Add;
 		Scenes.Register();

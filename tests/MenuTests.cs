@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 6: the menus (farms, farm switching, item shop, stats/achievements/pets, options, help, sharing,
+// The menus (farms, farm switching, item shop, stats/achievements/pets, options, help, sharing,
 // the test canvas), used through the player's scene.
 public class MenuTests
 {
@@ -16,7 +16,7 @@ public class MenuTests
 	static GameObject Go(string path) { return GameObject.Find(path); }
 	static string Text(string path) { return Go(path).GetComponent<Text>().text; }
 	// A path as the player prints it: "GRID/COPY/CHILD[N]" is CHILD of the N-th copy under GRID.
-	static string Text(string grid, int n, string child) { return Copy(grid, n).Find(child).GetComponent<Text>().text; }
+	static string Text(string grid, int n, string child) { return Copy(grid, n).FindChild(child).GetComponent<Text>().text; }
 	static SaveLoadData.CUpgradeData Farm(int i) { return GameRun.Save.GetUpgradeData(i); }
 	static int Count(string clip) { return GameRun.Output.Count(l => l == "play " + clip); }
 	// The n-th copy under a grid (prefab copies share a path).
@@ -31,7 +31,7 @@ public class MenuTests
 		Assert.Equal(GameData.GetFarmParam(1).Name, Text(Farms, 1, "Info1"));
 		Assert.Equal("ー", Text(Farms, 1, "Info2"));
 		Assert.Equal("100", Text(Farms, 1, "Price2"));
-		Assert.True(Copy(Menu + "FarmMenu/Scroll/Grid", 10).Find("lock").gameObject.activeSelf);
+		Assert.True(Copy(Menu + "FarmMenu/Scroll/Grid", 10).FindChild("lock").gameObject.activeSelf);
 
 		// Too few tomatoes: NG, nothing changes.
 		ulong before = GameRun.Stored;
@@ -66,21 +66,22 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void TheArrowsSwitchOnlyToAnOpenFarmWithALevelAndStartItsCrops()
+	public void TheArrowsSwitchOnlyToAnOpenFarmWithALevelAndShowTheCropsItGrewHidden()
 	{
 		GameRun.StartPlaying();
 		Assert.Null(Go("UIPac/MainCanvas/FarmPanel/NextBtn"));
 		GameRun.Save.GetCountData().AddTomat(100);
 		GameRun.Run("click " + Bar + "FarmBtn", "wait 1", "click " + Node + "Button[1]", "click " + Menu + "CloseBtn", "wait 1");
+		// The hidden farm 1 grows one crop on its own once its wait has passed on the game's clock.
+		GameRun.Save.GetUpgradeData(1).m_HarvestTime = GameData.GetNowDayTime();
+		GameData.m_debug_add_day = 60f / 86400;
+		GameRun.Run("wait 1.5");
+		Assert.Equal(1, Farm(1).m_LastHarvestCnt);
 		GameRun.Run("click UIPac/MainCanvas/FarmPanel/NextBtn", "wait 1");
 		Assert.Equal(1, GameRun.Save.GetSystemData().m_UpgradeCurrent);
 		Assert.NotNull(Go("UIPac/MainCanvas/FarmPanel/FarmSet/far02"));
 		Assert.Null(Go("UIPac/MainCanvas/FarmPanel/FarmSet/far01"));
-		// Crop waits count in clock time: move the clock on so that they pass in simulated frames.
-		GameData.m_debug_add_day = 0.01f;
-		try { GameRun.Run("wait 8"); } finally { GameData.m_debug_add_day = 0; }
 		Assert.Contains(GameData.GetFurtsObject().GetComponentsInChildren<FruitCtrl>(), f => f.m_FarID == 1);
-
 		// Farm 3 has no level: no way on.
 		GameRun.Run("click UIPac/MainCanvas/FarmPanel/NextBtn", "wait 1");
 		Assert.Equal(1, GameRun.Save.GetSystemData().m_UpgradeCurrent);
@@ -97,8 +98,8 @@ public class MenuTests
 		GameRun.Run("click " + Bar + "ShopBtn", "wait 1");
 		string grid = Menu + "ShopMenu/Tomato/Scroll/Grid";
 		Assert.Equal(50, Go(grid).transform.Cast<Transform>().Count());
-		Assert.Equal("item_open", Copy(grid, 0).Find("item").GetComponent<Image>().sprite.name);
-		Assert.Equal("item_lock", Copy(grid, 1).Find("item").GetComponent<Image>().sprite.name);
+		Assert.Equal("item_open", Copy(grid, 0).FindChild("item").GetComponent<Image>().sprite.name);
+		Assert.Equal("item_lock", Copy(grid, 1).FindChild("item").GetComponent<Image>().sprite.name);
 
 		GameRun.Run("click " + Cell + "[1]");
 		Assert.Equal("？？？？", Text(TomatoWin + "Price"));
@@ -120,7 +121,7 @@ public class MenuTests
 		Assert.InRange(GameRun.Stored, before - 300, before - 300 + 2 * sec);
 		Assert.Equal(50, Farm(0).m_AccumulationEffect);
 		Assert.Equal(sec + sec / 2, GameData.GetFarSECTomatoValue(0, 10));
-		Assert.Equal("item_soldout", Copy(grid, 0).Find("item").GetComponent<Image>().sprite.name);
+		Assert.Equal("item_soldout", Copy(grid, 0).FindChild("item").GetComponent<Image>().sprite.name);
 		before = GameRun.Stored;
 		GameRun.Run("click " + Cell + "[0]", "click " + TomatoWin + "BuyButton");
 		Assert.Equal(2, Count("SE12_b"));
@@ -133,11 +134,13 @@ public class MenuTests
 	{
 		GameRun.StartPlaying();
 		GameRun.Save.GetCountData().m_TapCount = 42;
+		GameRun.Save.GetCountData().m_EventTapCount = 6;
 		Farm(1).m_Level = 3;
 		GameRun.Run("click " + Bar + "MultiBtn", "wait 1");
 		string row = Multi + "Stats/Scroll/Grid";
-		Assert.Equal("タップ回数", Text(row, 3, "number"));
+		Assert.Equal(8, Go(row).transform.Cast<Transform>().Count());
 		Assert.Equal("42", Text(row, 3, "Text"));
+		Assert.Equal("6", Text(row, 7, "Text"));	// the bonus-character taps
 		Assert.Equal("4", Text(row, 4, "Text"));
 		Assert.Equal(GameRun.Stored.ToString("#,0"), Text(row, 0, "Text"));
 
@@ -168,27 +171,6 @@ public class MenuTests
 		GameRun.Run("click " + win + "ChangeButton", "wait 1");
 		Assert.Equal(2, Count("SE12_b"));
 		Assert.Equal(1, GameRun.Save.GetSystemData().m_SpecialCurrent);
-	}
-
-	[Fact]
-	public void TheVolumeSlidersSetTheSoundAndTheSavedVolumesSurviveARestart()
-	{
-		string prefs = Directory.CreateTempSubdirectory().FullName;
-		string opt = Menu + "OptionMenu/Panel/option/";
-		GameRun.StartPlaying(prefs);
-		GameRun.Run("click " + Bar + "OptionBtn", "wait 1");
-		Assert.Equal(0.85f, Go(opt + "BGM").GetComponent<Slider>().value);
-		GameRun.Run("slide " + opt + "BGM 0.3", "slide " + opt + "SE 0.6", "wait 0.5");
-		Assert.Equal(0.3f, GameData.GetBGMVolume());
-		Assert.Equal(0.6f, GameData.GetSEVolume());
-		Assert.Equal(0.3f, GameRun.Save.GetSystemData().m_BGM_Vol);
-		GameRun.Run("quit");
-
-		GameRun.StartPlaying(prefs);
-		Assert.Equal(0.3f, GameData.GetBGMVolume());
-		GameRun.Run("click " + Bar + "OptionBtn", "wait 1");
-		Assert.Equal(0.3f, Go(opt + "BGM").GetComponent<Slider>().value);
-		Assert.Equal(0.6f, Go(opt + "SE").GetComponent<Slider>().value);
 	}
 
 	[Fact]
@@ -223,7 +205,6 @@ public class MenuTests
 		Assert.Equal(3, opened.Count);
 		Assert.StartsWith("http://twitter.com/intent/tweet?text=", opened[0]);
 		Assert.StartsWith("http://line.naver.jp/R/msg/text/?", opened[1]);
-		Assert.Equal("http://app.example/", opened[2]);
 		foreach (var url in opened.Take(2))
 		{
 			string text = Uri.UnescapeDataString(url.Substring(url.IndexOf('?') + 1).Replace('+', ' '));

@@ -53,6 +53,7 @@ public class MoneyShopTests
 	sealed class Server : IDisposable
 	{
 		readonly HttpListener listener = new HttpListener();
+		public int Served;
 		public Server(string path, byte[] file)
 		{
 			var probe = new TcpListener(IPAddress.Loopback, 0);
@@ -72,6 +73,7 @@ public class MoneyShopTests
 					c.Response.StatusCode = found ? 200 : 404;
 					c.Response.OutputStream.Write(found ? file : new byte[0]);
 					c.Response.Close();
+					Interlocked.Increment(ref Served);
 				}
 			});
 		}
@@ -88,6 +90,14 @@ public class MoneyShopTests
 		Assert.Equal("年齢の確認", Title());
 		Click(Dlg + "/window/2Buttons/Yes");
 		Assert.Equal("購入の確認", Title());
+		// No ends the flow, and the back key closes the menu again.
+		Click(Dlg + "/window/2Buttons/No");
+		Assert.Null(Title());
+		GameRun.Run("key escape");
+		Assert.False(MenuCanvas.GetIsOpenMenu());
+
+		Buy(0);
+		Click(Dlg + "/window/2Buttons/Yes");
 		ulong before = GameRun.Stored;
 		Click(Dlg + "/window/2Buttons/Yes");
 		Assert.Contains("store cancelled purchase_item_001", GameRun.Output);
@@ -169,9 +179,24 @@ public class MoneyShopTests
 		Assert.True(GameRun.Save.GetAchievementData(76).m_Fg);
 	}
 
+	// The ready flag of the plugin's video is static: the part without the image comes first, and no other
+	// test serves the image.
 	[Fact]
-	public void ThePluginVideoPlaysOnceItsTriggerImageLoadsAndReservesFiveBonusCharacters()
+	public void ThePluginVideoGivesTheMovieErrorWithoutItsImageAndOnceItLoadsReservesFiveBonusCharacters()
 	{
+		Play();
+		Buy(7);
+		Assert.Equal("お知らせ", Title());
+		Assert.StartsWith("動画を再生できませんでした。", GameObject.Find(Dlg + "/window/Text").GetComponent<Text>().text);
+		Assert.Equal(0UL, Ev.m_MovieAdReserv01);
+		// Closed, the back key closes the menu, then asks to quit.
+		Click(Dlg + "/window/1Button");
+		GameRun.Run("key escape");
+		Assert.False(MenuCanvas.GetIsOpenMenu());
+		GameRun.Run("key escape");
+		Assert.StartsWith("ゲームを終了します。宜しいですか？", GameObject.Find(Dlg + "/window/Text").GetComponent<Text>().text);
+		Assert.DoesNotContain("ad reward video shown appro-guide", GameRun.Output);
+
 		using (new Server("/trigger/appro-guide.png", Png))
 		{
 			Play();
@@ -185,17 +210,6 @@ public class MoneyShopTests
 		Click("UIPac/MainCanvas/Present01Panel");
 		Assert.Equal(5, GameObject.Find("UIPac/MainCanvas/Bonus").GetComponentsInChildren<BonusCharaCtrl>().Length);
 		Assert.False(GameData.Present01Object().activeSelf);
-	}
-
-	[Fact]
-	public void APluginVideoWithoutItsImageGivesTheMovieErrorDialog()
-	{
-		Play();
-		Buy(7);
-		Assert.Equal("お知らせ", Title());
-		Assert.StartsWith("動画を再生できませんでした。", GameObject.Find(Dlg + "/window/Text").GetComponent<Text>().text);
-		Assert.DoesNotContain("ad reward video shown appro-guide", GameRun.Output);
-		Assert.Equal(0UL, Ev.m_MovieAdReserv01);
 	}
 
 	[Fact]
@@ -224,26 +238,27 @@ public class MoneyShopTests
 		Play();
 		foreach (var l in new[] { "ad banner shown", "広告読み込み成功", "Success PrepareAdCallback On Unity" })
 			Assert.Contains(l, GameRun.Output);
-		var icon = SingletonMonoBehaviour<AdManager>.Instance.Nendicon.iconAd_L;
-		Assert.False(icon.Visible);
+		Assert.Equal(0, Icons());
 		GameRun.Run("click UIPac/MainCanvas/MenuButtons/ShopBtn", "wait 1");
-		Assert.True(icon.Visible);
+		Assert.Equal(1, Icons());
 
+		// The listing hides the icon while its web view is up.
 		GameRun.Run("click UIPac/MenuCanvas/Contents/AdcropsBtn", "wait 1.5");
-		Assert.False(icon.Visible);
-		var view = UnityEngine.Object.FindObjectOfType(typeof(WebViewObject)) as WebViewObject;
-		Assert.EndsWith("/sp/adnet00.html", view.Url);
-		Assert.True(view.Visible);
+		Assert.Contains(GameRun.Output, l => l.StartsWith("webview shown ") && l.EndsWith("/sp/adnet00.html"));
 		GameRun.Run("wait 1", "click UIPac/MenuCanvas/Adcrops/CloseBtn", "wait 0.2");
 		Assert.Null(UnityEngine.Object.FindObjectOfType(typeof(WebViewObject)));
-		Assert.True(icon.Visible);
+		Assert.Equal(2, Icons());
 
+		// Closing the menu shows an interstitial and loads the next; the icon goes until the menu opens again.
 		int loads = GameRun.Output.Count(l => l == "広告読み込み成功");
 		GameRun.Run("click UIPac/MenuCanvas/Contents/CloseBtn", "wait 0.5");
 		Assert.Contains("ad interstitial shown", GameRun.Output);
 		Assert.Equal(loads + 1, GameRun.Output.Count(l => l == "広告読み込み成功"));
-		Assert.False(icon.Visible);
+		GameRun.Run("click UIPac/MainCanvas/MenuButtons/ShopBtn", "wait 1");
+		Assert.Equal(3, Icons());
 	}
+
+	static int Icons() => GameRun.Output.Count(l => l.StartsWith("ad icon shown nendadicon_L"));
 
 	static string Price(int item)
 	{
@@ -272,10 +287,11 @@ public class MoneyShopTests
 	[Fact]
 	public void APriceReplyOfOneLineLeavesTheDashes()
 	{
-		using (new Server("/sp/IAP.html", Encoding.UTF8.GetBytes("\\120,\\250")))
+		using (var server = new Server("/sp/IAP.html", Encoding.UTF8.GetBytes("\\120,\\250")))
 		{
 			Play(true);
-			Until(() => Lines("IndexOutOfRangeException"));
+			Until(() => server.Served > 0);
+			GameRun.Run("wait 1");
 		}
 		OpenMoneyTab();
 		Assert.Equal("----", Price(0));

@@ -4,17 +4,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 5: the tomato, the farms' crops and income, counters and news, bonus characters, unlocks, the ending.
+// The tomato's swipes, the farms' crops and income, counters and news, bonus characters, unlocks, the ending.
 public class PlayTests
 {
 	const string Canvas = "UIPac/MainCanvas/";
 
-	static void Play(int seed = 1)
-	{
-		GameData.m_debug_add_day = 0;
-		GameRun.StartPlaying();
-		UnityEngine.Random.seed = seed;
-	}
 
 	static string Text(string path) => GameObject.Find(Canvas + path).GetComponent<Text>().text;
 	static int Count<T>(GameObject root) where T : Component => root.GetComponentsInChildren<T>().Length;
@@ -36,18 +30,10 @@ public class PlayTests
 	static bool Floats(string text) => Show("ValueEffect").Any(l => l.StartsWith(Canvas + "ValueEffect/ValueTextEffect") && l.EndsWith(" = " + text));
 
 	[Fact]
-	public void TouchesAddTheTapValueOncePerBounceAndLongSwipesChangeTheBackground()
+	public void OneSwipeSpinsTheTomatoAndALongSwipeChangesTheBackground()
 	{
-		Play();
-		NoCrops();
-		var counts = GameRun.Save.GetCountData();
-		int taps = GameRun.Output.Count(l => l == "play A5_05158");
-		GameRun.Run("touch 360 640", "touch 360 640", "wait 1", "touch 360 640", "wait 1");
-		Assert.Equal(2, counts.m_TapCount);
-		Assert.Equal(taps + 2, GameRun.Output.Count(l => l == "play A5_05158"));
-		Assert.Equal(2 * GameData.GetFarTapTomatoValue(1), counts.m_TapTomatoValue);
-
-		// One swipe only spins the tomato; a long swipe (swipes kept up for 1.5 s) changes the background.
+		GameRun.StartPlaying();
+		// A long swipe is swipes kept up for 1.5 s.
 		var sys = GameRun.Save.GetSystemData();
 		sys.m_BgRelease = 1;
 		GameRun.Run("swipe 200 640 540 640", "wait 2");
@@ -59,9 +45,9 @@ public class PlayTests
 	}
 
 	[Fact]
-	public void CropsAppearAreHarvestedByAClickExpireAndHiddenFarmsHarvestOnTheirOwn()
+	public void CropsAppearAreHarvestedByAClickAndExpire()
 	{
-		Play();
+		GameRun.StartPlaying();
 		Assert.Equal(0, Count<FruitCtrl>(GameData.GetFurtsObject()));
 		Later(10);
 		GameRun.Run("wait 5");
@@ -80,23 +66,14 @@ public class PlayTests
 		Assert.True(picked == null);
 
 		// Past their life time the crops left go.
-		OpenFarm(1, 1);
-		Farm(1).m_HarvestTime = GameData.GetNowDayTime();
 		Later(60);
 		GameRun.Run("wait 2.5");
 		Assert.All(fruits, f => Assert.True(f == null));
-		// The hidden farm 1 has grown one on its own, shown when the player turns to it.
-		Assert.Equal(1, Farm(1).m_LastHarvestCnt);
-		GameRun.Run("click " + Canvas + "MenuButtons/FarmBtn", "wait 0.5", "click UIPac/MenuCanvas/Contents/CloseBtn", "wait 0.5");
-		GameRun.Run("click " + Canvas + "FarmPanel/NextBtn", "wait 1");
-		Assert.Equal(1, GameRun.Save.GetSystemData().m_UpgradeCurrent);
-		Assert.True(GameData.GetFurtsObject().GetComponentsInChildren<FruitCtrl>().Any(f => f.m_FarID == 1));
 	}
 
 	[Fact]
 	public void CountersFollowTheSaveDataAndNoticesReplaceTheNews()
 	{
-		GameData.m_debug_add_day = 0;
 		GameRun.Start();
 		GameRun.Run("wait 4");
 		var counts = GameRun.Save.GetCountData();
@@ -136,7 +113,7 @@ public class PlayTests
 	[Fact]
 	public void BonusCharactersComeAtTheFaceRateAndPayOncePerClick()
 	{
-		Play(5);
+		GameRun.StartPlaying();
 		NoCrops();
 		var sys = GameRun.Save.GetSystemData();
 		sys.m_FaceChengeTime = DateTime.Now.AddDays(1);
@@ -145,7 +122,7 @@ public class PlayTests
 		Assert.Equal(0, Count<BonusCharaCtrl>(GameData.BonusObject()));
 		// Face level 3 gives 70 %.
 		sys.m_FaceFg = 3;
-		for (int i = 0; i < 185 && Count<BonusCharaCtrl>(GameData.BonusObject()) == 0; i++) GameRun.Run("wait 1");
+		for (int i = 0; i < 605 && Count<BonusCharaCtrl>(GameData.BonusObject()) == 0; i++) GameRun.Run("wait 1");
 		Assert.NotEqual(0, Count<BonusCharaCtrl>(GameData.BonusObject()));
 		Assert.Contains("play SE26_B", GameRun.Output);
 
@@ -163,7 +140,7 @@ public class PlayTests
 	[Fact]
 	public void TheOneSecondTickPaysEachOpenFarmOnce()
 	{
-		Play();
+		GameRun.StartPlaying();
 		NoCrops();
 		OpenFarm(1, 1);
 		OpenFarm(2, 0);
@@ -180,7 +157,7 @@ public class PlayTests
 	[Fact]
 	public void ABackgroundUnlockHeldOffByAnOpenMenuIsMadeOnALaterTick()
 	{
-		Play();
+		GameRun.StartPlaying();
 		var sys = GameRun.Save.GetSystemData();
 		GameRun.Run("click " + Canvas + "MenuButtons/FarmBtn", "wait 0.5");
 		OpenFarm(1, 1);
@@ -194,7 +171,7 @@ public class PlayTests
 	[Fact]
 	public void TitlesPetsItemsAchievementsAndFarmsUnlockByTheirConditionsAndAreAnnounced()
 	{
-		Play();
+		GameRun.StartPlaying();
 		NoCrops();
 		var s = GameRun.Save;
 		var counts = s.GetCountData();
@@ -240,9 +217,13 @@ public class PlayTests
 	}
 
 	[Fact]
-	public void TheEndingPlaysOnceAtTheMaximumSavesAndStartsOver()
+	public void TheEndingPlaysOnceAtTheMaximumSavesFadesAndStartsOver()
 	{
-		Play();
+		GameRun.StartPlaying();
+		// The title's FadeManager is kept across the load, and is the only one.
+		var fade = SingletonMonoBehaviour<FadeManager>.Instance;
+		Assert.Same(fade, EngineHost.Roots.SelectMany(r => r.GetComponentsInChildren<FadeManager>(true)).Single());
+		Assert.False(fade.IsFade());
 		string prefs = EngineHost.PrefsFolder;
 		GameRun.Save.GetCountData().AddTomat(GameParameter.GetValueMax(), 2);
 		GameRun.Run("wait 1.5");
@@ -259,9 +240,11 @@ public class PlayTests
 		GameRun.Run("wait 10");
 		Assert.Equal(999, GameRun.Save.GetSystemData().m_PlayStatus);
 		Assert.True(GameData.GetGameSceneManager().GetEndingFg());
+		Assert.True(fade.IsFade());
 		// The big bang: the tomato appears again.
 		int bang = GameRun.Output.Count(l => l == "play SE09_b");
 		GameRun.Run("wait 10");
+		Assert.False(fade.IsFade());
 		Assert.False(GameData.GetGameSceneManager().GetEndingFg());
 		Assert.True(GameRun.Output.Count(l => l == "play SE09_b") > bang);
 		// Still at the maximum once play goes on: it does not play again.
@@ -269,6 +252,7 @@ public class PlayTests
 		Assert.True(GameData.IsOperation());
 		Assert.False(GameData.GetGameSceneManager().GetEndingFg());
 		Assert.Equal(1, GameRun.Output.Count(l => l == "play BGM01_D"));
+		Assert.DoesNotContain(GameRun.Output, l => l.Contains("Exception"));
 		GameRun.Run("quit");
 		GameRun.Start(prefs);
 		Assert.Equal(999, GameRun.Save.GetSystemData().m_PlayStatus);

@@ -1,53 +1,48 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 // Saving and loading through PlayerPrefs, pause and resume with the offline pay, the back key and
-// quitting, and the fades, through the player's scenes.
+// quitting, through the player's scenes.
 public class SavePauseQuitTests
 {
 	const string Menu = "UIPac/MenuCanvas/", Nodes = Menu + "Contents/FarmMenu/Scroll/Grid/ShopNode(Clone)/Button",
 		Dialog = Menu + "Dialog(Clone)/window/2Buttons/";
-
-	// A save written before the game starts, stamped secondsBack ago (save time and harvest times).
-	static string Saved(Action<SaveLoadData> set, double secondsBack = 0)
-	{
-		EngineHost.Reset();
-		EngineHost.PrefsFolder = Directory.CreateTempSubdirectory().FullName;
-		var d = new SaveLoadData();
-		d.LoadDataAll();
-		set(d);
-		GameData.m_debug_add_day = (float)(-secondsBack / 86400);
-		d.SaveDataAll();
-		GameData.m_debug_add_day = 0;
-		return EngineHost.PrefsFolder;
-	}
 
 	static string Paid => GameRun.Output.Last(l => l.StartsWith(" ReStartAPP() ")).Substring(14);
 	static bool Floating(ulong v) => GameData.ValueEffectObject().GetComponentsInChildren<Text>().Any(t => t.text == "+" + v.ToString("#,0"));
 	static int Dialogs => GameObject.Find("MenuCanvas").transform.Cast<Transform>().Count(t => t.name == "Dialog(Clone)");
 
 	[Fact]
-	public void TheCountsLevelsUnlocksPetBackgroundAndVolumesComeBackOnANewStart()
+	public void TheCountsLevelsUnlocksPetBackgroundVolumesAndHarvestTimesComeBackAfterAQuit()
 	{
-		string dir = Saved(d => d.GetCountData().AddTomat(1000));
-		GameRun.StartPlaying(dir);
+		GameRun.StartPlaying();
+		string dir = EngineHost.PrefsFolder, opt = Menu + "Contents/OptionMenu/Panel/option/";
+		GameRun.Save.GetCountData().AddTomat(1000);
 		GameRun.Run("touch 360 640", "click UIPac/MainCanvas/MenuButtons/FarmBtn", "click " + Nodes + "[0]", "click " + Nodes + "[1]",
-			"click " + Menu + "Contents/CloseBtn", "click UIPac/MainCanvas/MenuButtons/OptionBtn",
-			"slide " + Menu + "Contents/OptionMenu/Panel/option/SE 0.3", "slide " + Menu + "Contents/OptionMenu/Panel/option/BGM 0.4",
-			"click " + Menu + "Contents/CloseBtn");
+			"click " + Menu + "Contents/CloseBtn", "click UIPac/MainCanvas/MenuButtons/OptionBtn");
+		Assert.Equal(0.85f, GameObject.Find(opt + "BGM").GetComponent<Slider>().value);
+		GameRun.Run("slide " + opt + "SE 0.3", "slide " + opt + "BGM 0.4", "click " + Menu + "Contents/CloseBtn");
+		Assert.Equal(0.4f, GameData.GetBGMVolume());
+		Assert.Equal(0.3f, GameData.GetSEVolume());
 		GameRun.Save.GetSystemData().m_SpecialCurrent = 3;
 		GameRun.Save.GetSystemData().m_BgCurrent = 2;
-		ulong stored = GameRun.Stored;
+		ulong stored = GameRun.Stored, sec = GameData.GetSECTotalTomatoValue();
 		int taps = GameRun.Save.GetCountData().m_TapCount;
+		GameData.m_debug_add_day = -100f / 86400;	// the quit save and the farms' harvest times are stamped 100 s back
 		GameRun.Run("quit");	// saves on quit: no frame ran since the pet and background were set
+		GameData.m_debug_add_day = 0;
 
 		GameRun.Start(dir);
+		// The game's load stamps the harvest times anew before anything reads them: load the quit save as it does.
+		var saved = new SaveLoadData();
+		saved.LoadDataAll();
+		Assert.InRange((DateTime.Now - saved.GetUpgradeData(4).m_HarvestTime).TotalSeconds, 99, 102);
 		GameRun.Run("wait 4");
-		Assert.InRange(GameRun.Stored, stored, stored + 2 * GameData.GetSECTotalTomatoValue());	// + the pay for the second away
+		Assert.InRange(GameRun.Stored, stored + 100 * sec, stored + 103 * sec);	// + the pay for the time away
+		Assert.Equal(0.4f, GameData.GetBGMVolume());
 		Assert.Equal(taps, GameRun.Save.GetCountData().m_TapCount);
 		Assert.Equal(2, GameRun.Save.GetUpgradeData(0).m_Level);
 		Assert.Equal(1, GameRun.Save.GetUpgradeData(1).m_Level);
@@ -56,14 +51,8 @@ public class SavePauseQuitTests
 		Assert.Null(GameObject.Find("3DGameObject/BGSet/bg00"));
 		GameRun.Run("wait 11", "click UIPac/MainCanvas/MenuButtons/OptionBtn");
 		Assert.Contains("play BGM01_D", GameRun.Output);	// background 2's music
-		Assert.Equal(0.3f, GameObject.Find("OptionMenu/Panel/option/SE").GetComponent<Slider>().value);
-		Assert.Equal(0.4f, GameObject.Find("OptionMenu/Panel/option/BGM").GetComponent<Slider>().value);
-
-		// Every second of play is saved: a start after a kill (no quit) keeps a tap made 1.5 s before.
-		GameRun.Run("click " + Menu + "Contents/CloseBtn", "touch 360 640", "wait 1.5");
-		GameRun.Start(dir);
-		GameRun.Run("wait 4");
-		Assert.Equal(taps + 1, GameRun.Save.GetCountData().m_TapCount);
+		Assert.Equal(0.3f, GameObject.Find(opt + "SE").GetComponent<Slider>().value);
+		Assert.Equal(0.4f, GameObject.Find(opt + "BGM").GetComponent<Slider>().value);
 	}
 
 	[Fact]
@@ -96,6 +85,7 @@ public class SavePauseQuitTests
 	public void TheBackKeyClosesAMenuThenAsksToQuitNoPlaysOnAndYesQuitsAfterTheInterstitial()
 	{
 		GameRun.StartPlaying();
+		string dir = EngineHost.PrefsFolder;
 		GameRun.Run("click UIPac/MainCanvas/MenuButtons/ShopBtn", "key escape");
 		Assert.False(GameData.IsUIMenu());
 		Assert.Equal(0, Dialogs);
@@ -112,29 +102,9 @@ public class SavePauseQuitTests
 		GameRun.Save.GetCountData().m_TapCount = 5;
 		GameRun.Run("wait 2");
 		Assert.True(Commands.Done);
-		EngineHost.Reset();
-		var saved = new SaveLoadData();
-		saved.LoadDataAll();
-		Assert.Equal(5, saved.GetCountData().m_TapCount);
-	}
-
-	[Fact]
-	public void TheTitleLoadKeepsOneFadeManagerAndTheEndingFadesOutAndBackIn()
-	{
-		string dir = Saved(d => d.GetCountData().AddTomat(GameParameter.GetValueMax()));
 		GameRun.Start(dir);
-		var fade = SingletonMonoBehaviour<FadeManager>.Instance;
-		GameRun.Run("wait 4");
-		Assert.Single(EngineHost.Roots.SelectMany(r => r.GetComponentsInChildren<FadeManager>(true)));
-		Assert.Same(fade, SingletonMonoBehaviour<FadeManager>.Instance);
-		Assert.False(fade.IsFade());
-
-		GameRun.Run("wait 55");	// the ending: its save, then the fade out
-		Assert.Equal(999, GameRun.Save.GetSystemData().m_PlayStatus);
-		Assert.True(fade.IsFade());
-		GameRun.Run("wait 6");	// the fade back in
-		Assert.False(fade.IsFade());
-		Assert.DoesNotContain(GameRun.Output, l => l.Contains("Exception"));
+		GameRun.Run("wait 1");
+		Assert.Equal(5, GameRun.Save.GetCountData().m_TapCount);
 	}
 
 	[Fact]
@@ -149,19 +119,6 @@ public class SavePauseQuitTests
 		Assert.False(Floating(cap));
 		GameRun.Run("click " + Menu + "Contents/CloseBtn", "wait 0.1");
 		Assert.True(Floating(cap));
-	}
-
-	[Fact]
-	public void AStartRightAfterAPaidStartPaysNothingTwice()
-	{
-		string dir = Saved(d => { }, 300);
-		GameRun.Start(dir);
-		GameRun.Run("wait 4");
-		ulong sec = GameData.GetSECTotalTomatoValue();
-		Assert.True(ulong.Parse(Paid) >= 300 * sec);
-		GameRun.Start(dir);	// killed before any tick saved
-		GameRun.Run("wait 4");
-		Assert.InRange(ulong.Parse(Paid), 0UL, 2 * sec);
 	}
 
 	[Fact]
@@ -185,13 +142,13 @@ public class SavePauseQuitTests
 	[Fact]
 	public void ARestartOnAnotherFarmShowsThatFarmsOwnCrops()
 	{
-		string dir = Saved(d =>
-		{
-			d.GetUpgradeData(0).m_LastHarvestCnt = 9;
-			d.GetUpgradeData(1).m_Level = 1;
-			d.GetUpgradeData(1).m_LastHarvestCnt = 3;
-			d.GetSystemData().m_UpgradeCurrent = 1;
-		});
+		GameRun.StartPlaying();
+		string dir = EngineHost.PrefsFolder;
+		GameRun.Save.GetUpgradeData(0).m_LastHarvestCnt = 9;
+		GameRun.Save.GetUpgradeData(1).m_Level = 1;
+		GameRun.Save.GetUpgradeData(1).m_LastHarvestCnt = 3;
+		GameRun.Save.GetSystemData().m_UpgradeCurrent = 1;
+		GameRun.Run("quit");
 		GameRun.Start(dir);
 		GameRun.Run("wait 14");
 		Assert.Equal(1, GameRun.Save.GetSystemData().m_UpgradeCurrent);

@@ -34,16 +34,16 @@ namespace NendUnityPlugin.AD
 
 	public class NendAdIcon : MonoBehaviour
 	{
-		public bool Visible { get; private set; }
+		bool m_Visible;
 
 		public void Layout(NendAdIconLayoutBuilder builder) { }
 
 		public void Show()
 		{
-			if (!Visible) EngineHost.Output("ad icon shown " + name);
-			Visible = true;
+			if (!m_Visible) EngineHost.Output("ad icon shown " + name);
+			m_Visible = true;
 		}
 
-		public void Hide() { Visible = false; }
+		public void Hide() { m_Visible = false; }
 	}
 }

@@ -2,18 +2,16 @@
 // Camera maps screen points onto an orthographic view; SphereCollider answers Physics.Raycast;
 // Rigidbody, Renderer, Material, Texture, Sprite, ParticleSystem, Canvas and CanvasGroup keep only the state
 // the game reads; AudioSource.Play prints "play CLIP"; Animator.SetTrigger runs a host-registered action;
-// GUI, GUILayout and GUIUtility draw nothing (GUI.matrix is still computed).
+// GUI, GUILayout and GUIUtility draw nothing.
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	// Orthographic, looking along +z; rotation is ignored.
+	// Orthographic with size 5, looking along +z; rotation is ignored.
 	public class Camera : Behaviour
 	{
-		public float orthographicSize = 5f;
-		public bool orthographic = true;
-		Vector3 Map(Vector3 p) => transform.position + new Vector3((p.x - Screen.width / 2f) / (Screen.height / 2f) * orthographicSize, (p.y - Screen.height / 2f) / (Screen.height / 2f) * orthographicSize, 0);
+		Vector3 Map(Vector3 p) => transform.position + new Vector3((p.x - Screen.width / 2f) / (Screen.height / 2f) * 5f, (p.y - Screen.height / 2f) / (Screen.height / 2f) * 5f, 0);
 		public Ray ScreenPointToRay(Vector3 p) => new Ray(Map(p), Vector3.forward);
 		public Vector3 ScreenToWorldPoint(Vector3 p) { var w = Map(p); w.z = p.z; return w; }
 	}
@@ -28,12 +26,11 @@ namespace UnityEngine
 	// Radius scaled by the largest lossyScale component; a ray starting inside does not hit.
 	public class SphereCollider : Collider
 	{
-		public Vector3 center;
 		public float radius = 0.5f;
 		internal override bool Intersect(Vector3 o, Vector3 d, out float t)
 		{
 			float r = radius * MaxAbs(transform.lossyScale);
-			var oc = o - transform.TransformPoint(center);
+			var oc = o - transform.position;
 			float b = Vector3.Dot(oc, d), c = Vector3.Dot(oc, oc) - r * r, disc = b * b - c;
 			t = -b - Mathf.Sqrt(Math.Max(disc, 0));
 			return c > 0 && disc >= 0 && t >= 0;
@@ -100,7 +97,7 @@ namespace UnityEngine
 	{
 		Material m_Material;
 		[NonSerialized] bool m_OwnMaterial;
-		public Material sharedMaterial { get => m_Material; set { m_Material = value; m_OwnMaterial = false; } }
+		public Material sharedMaterial => m_Material;
 		public Material material
 		{
 			get { if (!m_OwnMaterial && m_Material != null) { m_Material = new Material(m_Material) { name = m_Material.name + " (Instance)" }; m_OwnMaterial = true; } return m_Material; }
@@ -122,10 +119,9 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
-		public Shader shader;
 		public Texture mainTexture;
-		public Material(Shader shader) { this.shader = shader; name = shader?.name ?? ""; }
-		public Material(Material source) { shader = source.shader; mainTexture = source.mainTexture; m_Colors = new Dictionary<string, Color>(source.m_Colors); name = source.name; }
+		public Material(Shader shader) { name = shader?.name ?? ""; }
+		public Material(Material source) { mainTexture = source.mainTexture; m_Colors = new Dictionary<string, Color>(source.m_Colors); name = source.name; }
 		public void SetColor(string propertyName, Color c) => m_Colors[propertyName] = c;
 		public Color GetColor(string propertyName) => m_Colors.TryGetValue(propertyName, out var c) ? c : propertyName == "_Color" ? Color.white : default;
 	}
@@ -139,29 +135,9 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) { m_Width = width; m_Height = height; }
-
-		// Takes the size from PNG or JPEG data (no pixels are kept); other data gives an 8x8 texture and false.
-		public bool LoadImage(byte[] data)
-		{
-			int BE16(int i) => data[i] << 8 | data[i + 1];
-			if (data != null && data.Length > 24 && data[0] == 0x89 && data[1] == 'P' && data[2] == 'N' && data[3] == 'G')
-			{
-				m_Width = BE16(16) << 16 | BE16(18); m_Height = BE16(20) << 16 | BE16(22);
-				return true;
-			}
-			if (data != null && data.Length > 4 && data[0] == 0xFF && data[1] == 0xD8)
-				for (int i = 2; i + 8 < data.Length;)
-				{
-					if (data[i] != 0xFF) { i++; continue; }
-					int m = data[i + 1];
-					if (m >= 0xC0 && m <= 0xCF && m != 0xC4 && m != 0xC8 && m != 0xCC) { m_Height = BE16(i + 5); m_Width = BE16(i + 7); return true; }
-					i += m == 0xFF ? 1 : m == 0x01 || (m >= 0xD0 && m <= 0xD8) ? 2 : 2 + BE16(i + 2);
-				}
-			m_Width = m_Height = 8;
-			return false;
-		}
+		// No pixels are kept.
+		public void LoadImage(byte[] data) { }
 	}
 
 	public class Sprite : Object
@@ -169,11 +145,8 @@ namespace UnityEngine
 		public Texture2D texture;
 	}
 
-	// A placeholder clip lasts one second unless the host sets length.
-	public class AudioClip : Object
-	{
-		public float length = 1f;
-	}
+	// A placeholder clip: it lasts one second.
+	public class AudioClip : Object { }
 
 	public class AudioSource : Behaviour
 	{
@@ -183,7 +156,7 @@ namespace UnityEngine
 		[NonSerialized] bool m_Playing;
 		[NonSerialized] double m_Start;
 		public float volume { get => m_Volume; set => m_Volume = Mathf.Clamp01(value); }
-		public bool isPlaying => m_Playing && clip != null && (loop || Time.s_Unscaled - m_Start < clip.length);
+		public bool isPlaying => m_Playing && clip != null && (loop || Time.s_Unscaled - m_Start < 1f);
 		public void Play()
 		{
 			if (clip == null) return;
@@ -197,7 +170,7 @@ namespace UnityEngine
 
 	public class AudioListener : Behaviour
 	{
-		public static float volume { get; set; } = 1f;
+		public static float volume = 1f;
 	}
 
 	// SetTrigger runs clips[name] at once when the host registered one.
@@ -226,8 +199,8 @@ namespace UnityEngine
 
 	public static class GUI
 	{
-		public static Color color { get; set; } = Color.white;
-		public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
+		public static Color color = Color.white;
+		public static Matrix4x4 matrix;
 		public static void DrawTexture(Rect position, Texture image) { }
 		public static void Label(Rect position, string text, GUIStyle style) { }
 	}
@@ -247,10 +220,8 @@ namespace UnityEngine
 
 	public static class GUIUtility
 	{
-		public static void ScaleAroundPivot(Vector2 scale, Vector2 pivot) =>
-			GUI.matrix = Matrix4x4.TRS(pivot, Quaternion.identity, new Vector3(scale.x, scale.y, 1)) * Matrix4x4.TRS(-pivot, Quaternion.identity, Vector3.one) * GUI.matrix;
-		public static void RotateAroundPivot(float angle, Vector2 pivot) =>
-			GUI.matrix = Matrix4x4.TRS(pivot, Quaternion.Euler(0, 0, angle), Vector3.one) * Matrix4x4.TRS(-pivot, Quaternion.identity, Vector3.one) * GUI.matrix;
+		public static void ScaleAroundPivot(Vector2 scale, Vector2 pivot) { }
+		public static void RotateAroundPivot(float angle, Vector2 pivot) { }
 	}
 
 	public class GUIStyleState

@@ -11,19 +11,17 @@ namespace UnityEngine
 {
 	public static class EngineHost
 	{
-		public static string PrefsFolder = Env("UNITY_PREFS_DIR");
-		public static bool Network = Environment.GetEnvironmentVariable("UNITY_NETWORK") == "1";
-		public static string WwwHost = Env("UNITY_WWW_HOST");
+		public static string PrefsFolder;
+		public static bool Network;
+		public static string WwwHost;
 		public static Action<string> Output = s => Console.WriteLine(s);
-		static string Env(string name) { var v = Environment.GetEnvironmentVariable(name); return string.IsNullOrEmpty(v) ? null : v; }
 
 		public static void RegisterScene(string name, Action build) => Engine.s_Scenes[name] = build;
 		public static void RegisterPrefab(string path, Func<GameObject> build) { Engine.s_PrefabBuilders[path] = build; Engine.s_Prefabs.Remove(path); }
 		public static void RegisterSprites(string path, string[] names) => Resources.s_SpriteNames[path.TrimEnd('/')] = names;
 		public static void LoadScene(string name) => Engine.LoadScene(name);
 		public static void Reset() => Engine.Reset();
-		public static void Frame() => Frame(1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 30));
-		public static void Frame(float deltaTime) => Engine.Frame(deltaTime);
+		public static void Frame() => Engine.Frame(1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 30));
 		public static void SetMouse(Vector3 screenPos, bool down) => Input.SetMouse(screenPos, down);
 		public static void SetKey(KeyCode key, bool down) => Input.SetKey(key, down);
 		public static void Pause(bool paused) => Engine.Busy(() =>
@@ -39,15 +37,13 @@ namespace UnityEngine
 		public static IEnumerable<GameObject> Roots => Engine.s_Roots.ToArray();
 	}
 
-	public class YieldInstruction { }
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float m_Seconds;
 		public WaitForSeconds(float seconds) { m_Seconds = seconds; }
 	}
 
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour m_Owner;
 		internal IEnumerator m_Routine;
@@ -59,14 +55,13 @@ namespace UnityEngine
 	}
 
 	// A scene load finishes at the end of a frame: progress stays at 0.9 while allowSceneActivation is false.
-	public class AsyncOperation : YieldInstruction
+	public class AsyncOperation
 	{
 		internal string m_Scene;
 		internal float m_Progress;
 		internal bool m_Done;
 		public bool allowSceneActivation { get; set; } = true;
 		public float progress => m_Progress;
-		public bool isDone => m_Done;
 	}
 
 	static class Engine
@@ -232,8 +227,8 @@ namespace UnityEngine
 			{
 				case WaitForSeconds _: return Time.s_Time >= co.m_Until - 1E-6;
 				case Coroutine c: return c.m_Done;
-				case AsyncOperation a: return a.isDone;
-				case WWW w: return w.isDone;
+				case AsyncOperation a: return a.m_Done;
+				case WWW w: return w.m_Done;
 				default: return true;
 			}
 		}
@@ -359,7 +354,7 @@ namespace UnityEngine
 			Time.Advance(deltaTime);
 			Input.BeginFrame();
 			RunStarts();
-			for (; s_FixedTime + Time.fixedDeltaTime <= Time.s_Time + 1E-6; s_FixedTime += Time.fixedDeltaTime)
+			for (; s_FixedTime + 0.02f <= Time.s_Time + 1E-6; s_FixedTime += 0.02f)
 			{
 				s_InFixed = true;
 				try { Broadcast("FixedUpdate"); } finally { s_InFixed = false; }

@@ -154,7 +154,7 @@ namespace UnityEngine
 
 		public Vector3 localPosition { get => m_LocalPosition; set => m_LocalPosition = value; }
 		public Vector3 localScale { get => m_LocalScale; set => m_LocalScale = value; }
-		public Vector3 localEulerAngles { get => m_LocalRotation.eulerAngles; set => m_LocalRotation = Quaternion.Euler(value); }
+		public Vector3 localEulerAngles => m_LocalRotation.eulerAngles;
 		public Vector3 position
 		{
 			get => m_Parent == null ? m_LocalPosition : m_Parent.TransformPoint(m_LocalPosition);
@@ -198,7 +198,7 @@ namespace UnityEngine
 			else if (Engine.RemoveRef(Engine.s_Roots, m_GameObject)) Engine.s_Roots.Add(m_GameObject);
 		}
 
-		public void Rotate(Vector3 eulers) => m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulers);
+		public void Rotate(Vector3 eulers) => m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulers.x, eulers.y, eulers.z);
 		public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
 		{
@@ -207,7 +207,7 @@ namespace UnityEngine
 		}
 
 		// Path segments from this transform; inactive children are found too.
-		public Transform Find(string path)
+		public Transform FindChild(string path)
 		{
 			var t = this;
 			foreach (var seg in path.Split('/'))
@@ -218,7 +218,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string path) => Find(path);
 		public IEnumerator GetEnumerator() => m_Children.ToArray().GetEnumerator();
 	}
 

@@ -18,8 +18,6 @@ namespace UnityEngine
 
 	public class Object
 	{
-		static int s_NextId;
-		[NonSerialized] internal int m_Id = ++s_NextId;
 		[NonSerialized] internal bool m_Dead;
 		string m_Name = "";
 
@@ -30,8 +28,6 @@ namespace UnityEngine
 		public static bool operator ==(Object a, Object b) { bool an = IsNull(a), bn = IsNull(b); return an || bn ? an && bn : ReferenceEquals(a, b); }
 		public static bool operator !=(Object a, Object b) => !(a == b);
 		public static implicit operator bool(Object o) => !IsNull(o);
-		public override bool Equals(object o) => o is Object x ? this == x : o == null && m_Dead;
-		public override int GetHashCode() => m_Id;
 		public override string ToString() => m_Dead ? "null" : name + " (" + GetType().FullName + ")";
 
 		public static void Destroy(Object o) => Engine.Destroy(o);
@@ -53,7 +49,7 @@ namespace UnityEngine
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Clone(original, position, rotation);
 		public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, null);
 
-		internal Object ShallowCopy() { var c = (Object)MemberwiseClone(); c.m_Id = ++s_NextId; return c; }
+		internal Object ShallowCopy() => (Object)MemberwiseClone();
 	}
 
 	public class ScriptableObject : Object { }

@@ -24,11 +24,10 @@ namespace UnityEngine
 	{
 		internal static double s_Time, s_Unscaled;
 		static float s_Delta, s_Smooth, s_Scale = 1f;
-		public static float deltaTime => Engine.s_InFixed ? fixedDeltaTime : s_Delta;
+		public static float deltaTime => Engine.s_InFixed ? 0.02f : s_Delta;
 		public static float smoothDeltaTime => s_Smooth;
 		public static float time => (float)s_Time;
-		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float timeScale { get => s_Scale; set => s_Scale = value < 0 ? 0 : value; }
+		public static float timeScale { set => s_Scale = value < 0 ? 0 : value; }
 		internal static int frameCount { get; private set; }
 
 		internal static void Advance(float dt)
@@ -38,7 +37,7 @@ namespace UnityEngine
 			s_Delta = dt * s_Scale; s_Time += s_Delta;
 			s_Smooth = frameCount == 1 ? s_Delta : s_Smooth + (s_Delta - s_Smooth) * 0.2f;
 		}
-		internal static void Reset() { s_Time = s_Unscaled = 0; s_Delta = s_Smooth = 0; s_Scale = 1f; fixedDeltaTime = 0.02f; frameCount = 0; }
+		internal static void Reset() { s_Time = s_Unscaled = 0; s_Delta = s_Smooth = 0; s_Scale = 1f; frameCount = 0; }
 	}
 
 	public struct Touch
@@ -92,7 +91,7 @@ namespace UnityEngine
 		public static int width => 720;
 		public static int height => 1280;
 		public static float dpi => 320f;
-		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
+		public static ScreenOrientation orientation = ScreenOrientation.Portrait;
 	}
 
 	// An Android device: isEditor false; StreamingAssets is a folder beside the program.
@@ -223,8 +222,8 @@ namespace UnityEngine
 				if (!File.Exists(file)) return null;
 				o = (Object)JsonSerializer.Deserialize(File.ReadAllText(file), type, s_Json);
 			}
-			else if (type == typeof(Texture2D)) o = new Texture2D(64, 64);
-			else if (type == typeof(Sprite)) o = new Sprite { texture = new Texture2D(64, 64) { name = name } };
+			else if (type == typeof(Texture2D)) o = new Texture2D(64, 64, TextureFormat.RGBA32, true);
+			else if (type == typeof(Sprite)) o = new Sprite { texture = new Texture2D(64, 64, TextureFormat.RGBA32, true) { name = name } };
 			else if (type == typeof(AudioClip)) o = new AudioClip();
 			else return null;
 			o.name = name;
@@ -250,7 +249,7 @@ namespace UnityEngine
 	public class WWW
 	{
 		static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
-		volatile bool m_Done;
+		internal volatile bool m_Done;
 		byte[] m_Bytes = new byte[0];
 		string m_Error;
 
@@ -272,11 +271,9 @@ namespace UnityEngine
 				m_Done = true;
 			});
 		}
-		public bool isDone => m_Done;
 		public string error => m_Done ? m_Error : null;
-		public byte[] bytes => m_Done ? m_Bytes : new byte[0];
 		public string text => m_Done ? Encoding.UTF8.GetString(m_Bytes) : "";
-		public Texture2D texture { get { var t = new Texture2D(2, 2); t.LoadImage(bytes); return t; } }
+		public Texture2D texture => new Texture2D(2, 2, TextureFormat.RGBA32, true);
 
 		// Form URL encoding as Unity does it: space as '+', lower-case %xx for bytes outside printable ASCII
 		// and for the reserved characters.

@@ -1,4 +1,5 @@
-// Stand-in for the engine's UI and event types (UnityEngine.UI, UnityEngine.Events, UnityEngine.SceneManagement).
+// Stand-in for the engine's UI and event types (UnityEngine.UI, UnityEngine.Events). UnityEngine.SceneManagement
+// is there only for TitleSceneManager.cs's `using`; its empty SceneManager makes it visible to the game assembly.
 // Nothing is laid out or drawn: graphics keep colour, text and sprite; a click is the host calling
 // Button.onClick.Invoke(). UnityEvent listeners are plain delegates; Instantiate re-points those whose target
 // lies inside the copied tree.
@@ -33,10 +34,7 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.SceneManagement
 {
-	public static class SceneManager
-	{
-		public static void LoadScene(string sceneName) => Application.LoadLevel(sceneName);
-	}
+	static class SceneManager { }
 }
 
 namespace UnityEngine.UI
@@ -65,15 +63,13 @@ namespace UnityEngine.UI
 
 	public class Button : Selectable
 	{
-		public class ButtonClickedEvent : UnityEvent { }
-		public ButtonClickedEvent onClick = new ButtonClickedEvent();
+		public UnityEvent onClick = new UnityEvent();
 	}
 
 	public class Slider : Selectable
 	{
-		public float minValue = 0f, maxValue = 1f;
 		float m_Value;
-		public float value { get => m_Value; set => m_Value = Mathf.Clamp(value, minValue, maxValue); }
+		public float value { get => m_Value; set => m_Value = Mathf.Clamp01(value); }
 	}
 
 	public class ScrollRect : MonoBehaviour

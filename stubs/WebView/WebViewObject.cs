@@ -5,14 +5,14 @@ using UnityEngine;
 
 public class WebViewObject : MonoBehaviour
 {
-	public string Url { get; private set; }
-	public bool Visible { get; private set; }
+	string m_Url;
+	bool m_Visible;
 
 	public void Init() { }
 
 	public void LoadURL(string url)
 	{
-		Url = url;
+		m_Url = url;
 		EngineHost.Output("webview load " + url);
 	}
 
@@ -20,7 +20,7 @@ public class WebViewObject : MonoBehaviour
 
 	public void SetVisibility(bool visible)
 	{
-		if (visible != Visible) EngineHost.Output("webview " + (visible ? "shown " : "hidden ") + Url);
-		Visible = visible;
+		if (visible != m_Visible) EngineHost.Output("webview " + (visible ? "shown " : "hidden ") + m_Url);
+		m_Visible = visible;
 	}
 }
