@@ -1,11 +1,10 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The menus (farms, farm switching, item shop, stats/achievements/pets, options, help, sharing,
+// The menus (farms, farm switching, item shop, stats/achievements/pets, help, sharing,
 // the test canvas), used through the player's scene.
 public class MenuTests
 {
