@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -10,6 +12,21 @@ using Xunit;
 static class GameRun
 {
 	public static readonly List<string> Output = new List<string>();
+
+	// Where WWW goes outside a test's own server: a free port on this machine that nothing listens on, so
+	// every download fails at once and none reaches a host that may answer.
+	public static readonly string NoServer = FreeHost();
+
+	static GameRun() { EngineHost.WwwHost = NoServer; }
+
+	public static string FreeHost()
+	{
+		var probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		return "127.0.0.1:" + port;
+	}
 
 	public static void Start(string prefs = null, bool network = false)
 	{

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -56,13 +55,10 @@ public class MoneyShopTests
 		public int Served;
 		public Server(string path, byte[] file)
 		{
-			var probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-			probe.Stop();
-			listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+			string host = GameRun.FreeHost();
+			listener.Prefixes.Add("http://" + host + "/");
 			listener.Start();
-			EngineHost.WwwHost = "127.0.0.1:" + port;
+			EngineHost.WwwHost = host;
 			Task.Run(() =>
 			{
 				while (listener.IsListening)
@@ -77,7 +73,7 @@ public class MoneyShopTests
 				}
 			});
 		}
-		public void Dispose() { EngineHost.WwwHost = null; listener.Close(); }
+		public void Dispose() { EngineHost.WwwHost = GameRun.NoServer; listener.Close(); }
 	}
 
 	static readonly byte[] Png = { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10, 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R', 0, 0, 0, 1, 0, 0, 0, 1, 8, 6, 0, 0, 0 };
