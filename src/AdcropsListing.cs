@@ -29,7 +29,9 @@ public class AdcropsListing : MonoBehaviour {
 	/// </summary>
 	/// <param name="pauseStatus">If set to <c>true</c> pause status.</param>
 	void OnApplicationPause(bool pauseStatus) {
-		// Pause and resume are passed to the Android plugin so it follows the app's lifecycle.
+		// Pause and resume are passed to the Android plugin so it follows the app's lifecycle, once
+		// Init has made it.
+		if (plugin == null) { return; }
 		if (pauseStatus) {
 			Debug.Log("applicationWillResignActive or onPause");
 			plugin.CallStatic ("adcOnPause");

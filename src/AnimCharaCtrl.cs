@@ -109,9 +109,10 @@ public class AnimCharaCtrl : MonoBehaviour
 	private PoolTexture 	m_PoolTexture;
 	private GameObject		m_CObject;
 
-	public virtual void OnDestory()
+	public virtual void OnDestroy()
 	{
 		targets.Remove(this);
+		Destroy(m_materiarl);
 	}
 
 	/*-----------------------------------------------*/
@@ -233,19 +234,19 @@ public class AnimCharaCtrl : MonoBehaviour
 		case ATYPE.FADE:
 			if (a_data.m_ProgressFg == PROGRESS.IN) 
 			{
-				// Fades stop at full opacity going in and at zero otherwise; with the 120-step cap
-				// they may end before either limit.
-				if (ChangeAlpha(0.0006f*Time.deltaTime ,1) == 1.0f) a_data.m_Status = ASTATUS.END;
+				// Fades stop at full opacity going in and at zero otherwise, 0.6 a second, within the
+				// 120-step cap.
+				if (ChangeAlpha(0.6f*Time.deltaTime ,1) == 1.0f) a_data.m_Status = ASTATUS.END;
 			}
 			else 
 			{
-				if (ChangeAlpha(-0.0006f*Time.deltaTime ,1) == 0) a_data.m_Status = ASTATUS.END;
+				if (ChangeAlpha(-0.6f*Time.deltaTime ,1) == 0) a_data.m_Status = ASTATUS.END;
 			}
 			break;
 			
 			/* 大きさを変更する */
 		case ATYPE.SCALING_CX:
-			d_a = 0.012f*Time.deltaTime;
+			d_a = 12.0f*Time.deltaTime;
 			if (a_data.m_ProgressFg == PROGRESS.IN) 
 			{
 				scale = transform.localScale.x + d_a;
@@ -292,7 +293,7 @@ public class AnimCharaCtrl : MonoBehaviour
 			}
 			break;
 		case ATYPE.SCALING_CY:
-			d_a = 0.012f*Time.deltaTime;
+			d_a = 12.0f*Time.deltaTime;
 			if (a_data.m_ProgressFg == PROGRESS.IN) 
 			{
 				scale = transform.localScale.y + d_a;
@@ -509,6 +510,8 @@ public class AnimCharaCtrl : MonoBehaviour
 		}
 		
 		yield return new WaitForSeconds(dtime);
+		// A start of the same type made during the delay is replaced too.
+		m_AnimePtList.RemoveAll(dd => dd.m_Type == atype);
 
 		switch (atype) 
 		{

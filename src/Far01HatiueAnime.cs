@@ -9,8 +9,8 @@ public class Far01HatiueAnime : MonoBehaviour {
 	void Awake () {
 		m_object = new GameObject[3];
 		m_object[0] = gameObject.transform.FindChild("ha00").gameObject;
-		m_object[0] = gameObject.transform.FindChild("ha01").gameObject;
-		m_object[0] = gameObject.transform.FindChild("kan").gameObject;
+		m_object[1] = gameObject.transform.FindChild("ha01").gameObject;
+		m_object[2] = gameObject.transform.FindChild("kan").gameObject;
 
 	}
 

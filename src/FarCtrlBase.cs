@@ -57,9 +57,6 @@ public class FarCtrlBase : MonoBehaviour {
 		if (vc > up_data.m_TomatoStatus.Length) {vc = up_data.m_TomatoStatus.Length;}
 		this.m_CreateReservFg = vc;
 		if (up_data.m_TomatoTime.Length - 1 < up_data.m_LastHarvestCnt) {up_data.m_LastHarvestCnt = up_data.m_TomatoTime.Length - 1;}
-		// This overwrites the value set above, so the reserved count ends up as the clamped stored
-		// count.
-		this.m_CreateReservFg = up_data.m_LastHarvestCnt;
 	}
 
 	private IEnumerator FruitCreateIE(){

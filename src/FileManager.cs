@@ -54,7 +54,7 @@ public class FileManager : MonoBehaviour
         }
         else
         {
-            return Application.streamingAssetsPath + "/" + SettingFilePath;
+            return Application.persistentDataPath + "/" + SettingFilePath;
         }
     }
 

@@ -72,9 +72,7 @@ public class FruitCtrl : MonoBehaviour {
 		// Only an idle tomato can be taken, so taps during growth or removal are ignored.
 		if (this.m_Motion != MotionType.Wait) {return false;}
 
-		// A new iterator does not stop the running WaitIE, which keeps looping alongside the
-		// removal animation.
-		StopCoroutine (WaitIE ());
+		StopCoroutine ("WaitIE");
 		this.m_Motion = MotionType.GetDisappear;
 		StartCoroutine (DisappearIE ());
 		return true;
@@ -158,7 +156,7 @@ public class FruitCtrl : MonoBehaviour {
 
 		yield return new WaitForSeconds(0.2f);
 
-		StartCoroutine (WaitIE ());
+		StartCoroutine ("WaitIE");
 	}
 
 	private IEnumerator WaitIE(){

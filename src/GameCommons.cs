@@ -45,10 +45,8 @@ public static class GameCommons
 		ob_data.transform.localScale = new Vector3(ra, ra, 1.0f);
 	}
 
-	public static void SetRot(GameObject ob_data, float scale_ra)
+	public static void SetRot(GameObject ob_data, float angle)
 	{
-		float ra = 0.01f * scale_ra;
-
-		ob_data.transform.localScale = new Vector3(ra, ra, 1.0f);
+		ob_data.transform.rotation = Quaternion.Euler(0.0f, 0.0f, angle);
 	}
 }

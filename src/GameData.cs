@@ -277,7 +277,7 @@ public static class GameData
         }
         if (m_debug_add_minute != 0)
         {
-            now = now.AddMonths(m_debug_add_minute);
+            now = now.AddMinutes(m_debug_add_minute);
         }
         return now;
     }
@@ -301,7 +301,7 @@ public static class GameData
         }
         if (m_debug_add_minute != 0)
         {
-            today = today.AddMonths(m_debug_add_minute);
+            today = today.AddMinutes(m_debug_add_minute);
         }
 
         return today;

@@ -181,10 +181,8 @@ public class GameParameter
     // サイクル時間
     public static float GetFAPCycleTime( int f_no, int level){
 		if( level == 0){ return 0.0f; }
-		level--;
 
-		// Both callees decrement the level again, so with level 3 the wait and lifetime come from
-		// spreadsheet row index 1, not row 2; a level of 1 here yields 0 from both.
+		// Both callees turn the level into the spreadsheet row themselves.
 		return GameParameter.GetFAPWait( f_no, level) + GameParameter.GetFAPLifeTime( f_no, level);
 	}
 

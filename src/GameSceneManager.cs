@@ -1528,8 +1528,9 @@ public class GameSceneManager : MonoBehaviour {
         string[] stArrayData_OS = www.text.Split(new string[] { "\r\n" }, System.StringSplitOptions.None);
 
         // The second line of the reply (index 1) is the one used. A reply with fewer than two
-        // lines would fail on this index.
+        // lines leaves the price list as it was.
         int os_no = 1; //1行目がアンドロイド 2行目がIOSのテキストなんでとりあえず固定
+        if (stArrayData_OS.Length <= os_no) { yield break; }
 
         GameData.m_PraceListData = stArrayData_OS[os_no].Split(new char[] { ',' });
 

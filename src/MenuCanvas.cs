@@ -105,12 +105,9 @@ public class MenuCanvas : SingletonMonoBehaviour<MenuCanvas> {
             }
         }
 
-        // While the panel is shown, closetime2 gains two deltas per frame, so the 3 s close wait
-        // passes after about 1.5 s. It wraps to 0 past 30.
+        // While the panel is shown, closetime2 gains the frame's delta. It wraps to 0 past 30.
         if (isShow)
         {
-            closetime2 += Time.deltaTime;
-
             if (closetime2 > 30)
             {
                 closetime2 = 0;

@@ -39,7 +39,7 @@ public class Nendicon : MonoBehaviour {
 		iconAd_L.Hide ();
 		
 		// AdIconの表示設定
-		NendAdIconLayoutBuilder layoutBuilder_R = layoutBuilder_L;
+		NendAdIconLayoutBuilder layoutBuilder_R = new NendAdIconLayoutBuilder();
 		layoutBuilder_R.Unit(ComplexUnit.PIXEL);
 		layoutBuilder_R.Orientation(Orientation.VERTICAL);
 		layoutBuilder_R.Gravity(6);

@@ -207,7 +207,7 @@ public class SoundCtrl : MonoBehaviour
 		if(m_bgm_stop_fg > 0) return ;
 		m_bgm_stop_fg = fg;
 
-		m_ReserTime = Time.time;
+		if(fg > 0) m_ReserTime = Time.time;
 	}
 
 	private AudioClip GetBGMClip(GameBGMType type)

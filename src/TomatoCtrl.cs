@@ -35,6 +35,8 @@ public class TomatoCtrl : MonoBehaviour
 	bool m_tomatanime_fg;
 	float m_fadeAlpha;    //背景フェードフラグ
 	bool m_bg_change_fg;
+	IEnumerator m_ChangeBgIE;	//実行中の背景フェード
+	IEnumerator m_ParticleIE;	//実行中のパーティクル差し替え
 	float m_fadeAlpha2;    //背景フェードフラグ
 
 	/// <summary>
@@ -214,7 +216,7 @@ public class TomatoCtrl : MonoBehaviour
 		//水平で動かした場合は強制処理したい。
 		if(fg){
 			if(m_bg_change_fg){
-				StopCoroutine(ChangeBgIE(0, 0));
+				StopCoroutine(m_ChangeBgIE);
 				m_bg_change_fg = false;
 			}
 		}else{
@@ -222,7 +224,7 @@ public class TomatoCtrl : MonoBehaviour
 			if(m_bg_change_fg){ return false; }
 		}
 		// Fades from the saved current background; m_BgCurrent changes only when the fade ends.
-		StartCoroutine(ChangeBgIE(GameData.GetSaveLoadData().GetSystemData().m_BgCurrent, no));
+		StartCoroutine(m_ChangeBgIE = ChangeBgIE(GameData.GetSaveLoadData().GetSystemData().m_BgCurrent, no));
 
 		return true;
 	}
@@ -328,9 +330,9 @@ public class TomatoCtrl : MonoBehaviour
 		if(m_ParticleChengeFg)
 		{
 			m_ParticleChengeFg = false;
-			StopCoroutine("PlayParticleIE");
+			StopCoroutine(m_ParticleIE);
 		}
-		StartCoroutine( PlayParticleIE(set_no,time) );
+		StartCoroutine( m_ParticleIE = PlayParticleIE(set_no,time) );
 	}
 
 	//パーティクル 再生

@@ -306,7 +306,7 @@ public class UIDrawBase : MonoBehaviour {
 		try
 		{
 			buttonCnt++;
-			if ( buttonCnt % 1 == 1 ) // 縦５になったら
+			if ( buttonCnt % 5 == 1 ) // 縦５になったら
 			{
 				GUILayout.BeginHorizontal(); //横並び作成開始
 				isHorizontal=true;

@@ -14,9 +14,9 @@ public class UnitCharaCtrl : UnitCtrl
     /// <summary>
     /// この MonoBehaviour インスタンスが破棄されたときに実行
     /// </summary>
-    public override void OnDestory ()
+    public override void OnDestroy ()
     {
-        base.OnDestory();
+        base.OnDestroy();
         
     }
 

@@ -50,9 +50,9 @@ public class UnitCtrl : AnimCharaCtrl
 	/// <summary>
 	/// この MonoBehaviour インスタンスが破棄されたときに実行
 	/// </summary>
-	public override void OnDestory ()
+	public override void OnDestroy ()
 	{
-	    base.OnDestory();
+	    base.OnDestroy();
 	
 	}
 

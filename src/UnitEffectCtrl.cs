@@ -10,9 +10,9 @@ public class UnitEffectCtrl : UnitCtrl
     /// <summary>
     /// この MonoBehaviour インスタンスが破棄されたときに実行
     /// </summary>
-    public override void OnDestory ()
+    public override void OnDestroy ()
     {
-        base.OnDestory();
+        base.OnDestroy();
     }
 
 

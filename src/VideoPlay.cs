@@ -55,6 +55,7 @@ public class VideoPlay : MonoBehaviour {
 		// On a download error the flag stays false, so PlayVideo keeps returning false; nothing
 		// retries here.
 		if(string.IsNullOrEmpty(www.error)) {
+			Destroy(buttonTexture);
       		buttonTexture = www.texture;
    		isDownloadDone = true;
 			Debug.Log ("失敗 してない");

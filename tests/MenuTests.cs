@@ -76,7 +76,8 @@ public class MenuTests
 		GameData.m_debug_add_day = 60f / 86400;
 		GameRun.Run("wait 1.5");
 		Assert.Equal(1, Farm(1).m_LastHarvestCnt);
-		GameRun.Run("click UIPac/MainCanvas/FarmPanel/NextBtn", "wait 1");
+		GameData.m_debug_add_day = 0;	// back on the real clock, which the switch counts the time away on
+		GameRun.Run("wait 1", "click UIPac/MainCanvas/FarmPanel/NextBtn", "wait 1");
 		Assert.Equal(1, GameRun.Save.GetSystemData().m_UpgradeCurrent);
 		Assert.NotNull(Go("UIPac/MainCanvas/FarmPanel/FarmSet/far02"));
 		Assert.Null(Go("UIPac/MainCanvas/FarmPanel/FarmSet/far01"));

@@ -241,7 +241,7 @@ public class MoneyShopTests
 		// The listing hides the icon while its web view is up.
 		GameRun.Run("click UIPac/MenuCanvas/Contents/AdcropsBtn", "wait 1.5");
 		Assert.Contains(GameRun.Output, l => l.StartsWith("webview shown ") && l.EndsWith("/sp/adnet00.html"));
-		GameRun.Run("wait 1", "click UIPac/MenuCanvas/Adcrops/CloseBtn", "wait 0.2");
+		GameRun.Run("wait 2", "click UIPac/MenuCanvas/Adcrops/CloseBtn", "wait 0.2");	// the close waits 3 s from the open
 		Assert.Null(UnityEngine.Object.FindObjectOfType(typeof(WebViewObject)));
 		Assert.Equal(2, Icons());
 

@@ -42,6 +42,16 @@ public class PlayTests
 		Assert.Equal(0, sys.m_BgCurrent);
 		GameRun.Run("wait 1.5");
 		Assert.Equal(1, sys.m_BgCurrent);
+
+		// A change forced over a running fade stops that fade, which would end first and set its own background.
+		var tomato = GameData.GetTomatObject().GetComponent<TomatoCtrl>();
+		tomato.ChangeBG(0);
+		GameRun.Run("wait 0.5");
+		Assert.True(tomato.ChangeBG(2, true));
+		GameRun.Run("wait 0.7");
+		Assert.Equal(1, sys.m_BgCurrent);
+		GameRun.Run("wait 0.5");
+		Assert.Equal(2, sys.m_BgCurrent);
 	}
 
 	[Fact]

@@ -148,10 +148,13 @@ public class SavePauseQuitTests
 		GameRun.Save.GetUpgradeData(1).m_Level = 1;
 		GameRun.Save.GetUpgradeData(1).m_LastHarvestCnt = 3;
 		GameRun.Save.GetSystemData().m_UpgradeCurrent = 1;
+		GameData.m_debug_add_day = -20f / 86400;	// the quit save stamps the harvest times 20 s back
 		GameRun.Run("quit");
+		GameData.m_debug_add_day = 0;
 		GameRun.Start(dir);
 		GameRun.Run("wait 14");
 		Assert.Equal(1, GameRun.Save.GetSystemData().m_UpgradeCurrent);
-		Assert.Equal(3, GameData.GetFurtsObject().GetComponentsInChildren<FruitCtrl>().Length);
+		// The 3 stored, and 1 or 2 owed for the 20 s away at a cycle of 7.3 to 13.4 s (its level 1 wait and life time).
+		Assert.InRange(GameData.GetFurtsObject().GetComponentsInChildren<FruitCtrl>().Length, 4, 5);
 	}
 }

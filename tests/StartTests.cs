@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,6 +14,7 @@ public class StartTests
 		GameRun.Run("wait 4");
 		Assert.Null(GameObject.Find("TitleSceneManager"));
 		Assert.Equal(1, GameRun.Save.GetUpgradeData(0).m_Level);
+		Assert.True(Directory.Exists(Path.Combine(EngineHost.PrefsFolder, "savedata")));	// the settings folder is the app's own
 
 		// During the intro a touch does nothing.
 		var counts = GameRun.Save.GetCountData();

@@ -94,14 +94,16 @@ namespace UnityEngine
 		public static ScreenOrientation orientation = ScreenOrientation.Portrait;
 	}
 
-	// An Android device: isEditor false; StreamingAssets is a folder beside the program.
+	// An Android device: isEditor false; StreamingAssets is the build's folder beside the program, and the
+	// app's own writable folder is the PlayerPrefs folder.
 	public static class Application
 	{
 		internal static bool s_QuitRequested;
 		public static int targetFrameRate { get; set; } = 30;
 		public static bool isEditor => false;
 		public static RuntimePlatform platform => RuntimePlatform.Android;
-		public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
+		public static string streamingAssetsPath => Directory.CreateDirectory(Path.Combine(AppContext.BaseDirectory, "StreamingAssets")).FullName;
+		public static string persistentDataPath => EngineHost.PrefsFolder ?? Directory.GetCurrentDirectory();
 		public static NetworkReachability internetReachability =>
 			EngineHost.Network ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
 		public static void OpenURL(string url) => EngineHost.Output?.Invoke("open " + url);
