@@ -78,7 +78,7 @@ public static partial class Scenes
 		m.ShopNodePrefab = Resources.Load<GameObject>(ShopNodePath).GetComponent<RectTransform>();
 		m.buyButton = Spr("farm_buy");
 		m.upgradeButton = Spr("farm_upgrade");
-		m.farmSprites = Sprs("farm", 13);
+		m.farmSprites = Sprs("farm", SaveLoadData.GetUpgradeCntMax());
 		return m;
 	}
 
@@ -91,7 +91,7 @@ public static partial class Scenes
 		var tab = g.AddComponent<Tab>();
 		m.lycopinText = Txt("LycopinText", t);
 		m.shopItem = Resources.Load<GameObject>(ShopItemPath);
-		m.itemSprite = Sprs("item", 50);
+		m.itemSprite = Sprs("item", SaveLoadData.GetItemCntMax());
 		m.lockItemSprite = Spr("item_lock");
 		m.openItemSprite = Spr("item_open");
 		m.soldoutItemSprite = Spr("item_soldout");
@@ -166,7 +166,7 @@ public static partial class Scenes
 		m.lycopinAchiText = Txt("LycopinText", achi);
 		m.achiGrid = Grid(achi);
 		m.achiItem = Resources.Load<GameObject>(AchiItemPath);
-		m.achiSprite = Sprs("achi", 82);
+		m.achiSprite = Sprs("achi", SaveLoadData.GetAchievementCntMax());
 		m.lockAchievementSprite = Spr("achi_lock");
 		m.achievementShadow = Spr("achi_shadow");
 		var aw = Window(achi);
@@ -179,7 +179,7 @@ public static partial class Scenes
 		m.lycopinPetText = Txt("LycopinText", pets);
 		m.petGrid = Grid(pets);
 		m.petItem = Resources.Load<GameObject>(PetItemPath);
-		m.petSprite = Sprs("petIcon", 20);
+		m.petSprite = Sprs("petIcon", SaveLoadData.GetSpecialCntMax());
 		var pw = Window(pets);
 		m.petWindowChild = pw.gameObject;
 		m.petItemIcon = Img("Icon", pw);

@@ -85,10 +85,10 @@ public static partial class Scenes
 		return g;
 	}
 
-	// 20 pets: main frames and ribbon (parts) frames, parts at least 4 long (SpriteAnimation.SetImages reads [3]).
+	// One per pet: main frames and ribbon (parts) frames, parts at least 4 long (SpriteAnimation.SetImages reads [3]).
 	static SpriteAnimation.SpriteObjects[] PetFrames()
 	{
-		var s = new SpriteAnimation.SpriteObjects[20];
+		var s = new SpriteAnimation.SpriteObjects[SaveLoadData.GetSpecialCntMax()];
 		for (int i = 0; i < s.Length; i++)
 			s[i] = new SpriteAnimation.SpriteObjects { mainSprite = Sprs("pet" + i.ToString("D2") + "_", 2), partsSprite = Sprs("pet" + i.ToString("D2") + "_parts", 4), animationSpeed = 0.25f };
 		return s;
@@ -180,8 +180,8 @@ public static partial class Scenes
 		tc.m_BGColPanelObject = Sprite3D("BGColPanel", set);
 		var bgSet = Go("BGSet", set);
 		tc.m_BGSetObject = bgSet;
-		tc.m_BGObject = new GameObject[7];
-		for (int i = 0; i < 7; i++)
+		tc.m_BGObject = new GameObject[SaveLoadData.GetBGImageCntMax()];
+		for (int i = 0; i < tc.m_BGObject.Length; i++)
 		{
 			var bg = Sprite3D("bg" + i.ToString("D2"), bgSet.transform);
 			bg.transform.localPosition = new Vector3(0, 0, 10);
@@ -228,8 +228,8 @@ public static partial class Scenes
 			g => g.AddComponent<FarCtrl07>(), g => g.AddComponent<FarCtrl08>(), g => g.AddComponent<FarCtrl09>(),
 			g => g.AddComponent<FarCtrl10>(), g => g.AddComponent<FarCtrl11>(), g => g.AddComponent<FarCtrl12>(),
 			g => g.AddComponent<FarCtrl13>() };
-		fp.m_FarGameObject = new GameObject[13];
-		for (int i = 0; i < 13; i++)
+		fp.m_FarGameObject = new GameObject[SaveLoadData.GetUpgradeCntMax()];
+		for (int i = 0; i < fp.m_FarGameObject.Length; i++)
 		{
 			// Inactive in the scene: FarPanelCtrl.Awake switches them all on, Setup leaves only the current one.
 			var f = Ui("far" + (i + 1).ToString("D2"), set, false);

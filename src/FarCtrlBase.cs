@@ -67,7 +67,7 @@ public class FarCtrlBase : MonoBehaviour {
 			}
 			SaveLoadData save_data = GameData.GetSaveLoadData ();
 			SaveLoadData.CUpgradeData up_data = save_data.GetUpgradeData (this.m_FarID);
-			yield return new WaitForSeconds( GameParameter.GetFAPWait2 (this.m_FarID, up_data.m_Level) );
+			yield return new WaitForSeconds( GameParameter.GetFAPWait (this.m_FarID, up_data.m_Level) );
 		}
 	}
 
@@ -93,9 +93,9 @@ public class FarCtrlBase : MonoBehaviour {
 					up_data.m_TomatoStatus [i] != SaveLoadData.CUpgradeData.STTYPE.AppearanceReserv &&
 					up_data.m_TomatoStatus [i] != SaveLoadData.CUpgradeData.STTYPE.Wait) {continue;}
 				if (fruit_cnt == 1) {
-					st_time = st_time.AddSeconds ( -GameParameter.GetFAPWait2 (this.m_FarID, up_data.m_Level) * 0.5f) ;
+					st_time = st_time.AddSeconds ( -GameParameter.GetFAPWait (this.m_FarID, up_data.m_Level) * 0.5f) ;
 				} else if (fruit_cnt > 1) {
-					st_time = st_time.AddSeconds (GameParameter.GetFAPWait2 (this.m_FarID, up_data.m_Level));
+					st_time = st_time.AddSeconds (GameParameter.GetFAPWait (this.m_FarID, up_data.m_Level));
 				}
 			}
 

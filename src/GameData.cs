@@ -835,7 +835,7 @@ public static class GameData
         ulong stock = GameParameter.m_BodyParam.Itemlist[item_no].RikopinValue;
         // The flag is set and the update event sent only when SubtractionTomat reports success.
         // When it fails, the method returns false.
-        if (GetSaveLoadData().GetCountData().SubtractionTomat((ulong)(stock)))
+        if (GetSaveLoadData().GetCountData().SubtractionTomat(stock))
         {
             GetSaveLoadData().GetItemData(item_no).m_UseFg = true;
             GetGameSceneManager().GameUpdate(GameUpdateType.ItemPurchase, item_no);

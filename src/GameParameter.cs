@@ -167,7 +167,6 @@ public class GameParameter
         // NextWaitB.
         return UnityEngine.Random.Range( prm[level].NextWaitA, prm[level].NextWaitB);
 	}
-    public static float GetFAPWait2(int f_no, int level) { return GetFAPWait(f_no, level); }
 
     // 生存時間乱数 - アップグレード数値
     public static float GetFAPLifeTime( int f_no, int level){

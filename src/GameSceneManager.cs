@@ -650,8 +650,8 @@ public class GameSceneManager : MonoBehaviour {
 
 						GameObject UnitCopydata = CreateUnit(UnitData.transform.position, UnitData.transform.localScale, unit_param.m_Kind);
 
-                        UnitCtrl UnityCopyCtrl = UnitCopydata.GetComponent<UnitCtrl>();					
-                        UnityCopyCtrl.m_ImageAnimeTim = 1f;
+                        UnitCtrl UnitCopyCtrl = UnitCopydata.GetComponent<UnitCtrl>();					
+                        UnitCopyCtrl.m_ImageAnimeTim = 1f;
 	
 	                }
                 }
@@ -761,17 +761,17 @@ public class GameSceneManager : MonoBehaviour {
                     case 0:
                         // Packs 0 to 2 grant the fixed amount from the table.
                         add_num2 = (ulong)param2.EffectContents;
-                        GameData.GetSaveLoadData().GetEventData().m_PurchaseMReserv00 = (ulong)(add_num2);
+                        GameData.GetSaveLoadData().GetEventData().m_PurchaseMReserv00 = add_num2;
                         GameData.GetSaveLoadData().GetCountData().m_PurchaseM00 = true;
                         break;
                     case 1:
                         add_num2 = (ulong)param2.EffectContents;
-                        GameData.GetSaveLoadData().GetEventData().m_PurchaseMReserv01 = (ulong)(add_num2);
+                        GameData.GetSaveLoadData().GetEventData().m_PurchaseMReserv01 = add_num2;
                         GameData.GetSaveLoadData().GetCountData().m_PurchaseM01 = true;
                         break;
                     case 2:
                         add_num2 = (ulong)param2.EffectContents;
-                        GameData.GetSaveLoadData().GetEventData().m_PurchaseMReserv02 = (ulong)(add_num2);
+                        GameData.GetSaveLoadData().GetEventData().m_PurchaseMReserv02 = add_num2;
                         GameData.GetSaveLoadData().GetCountData().m_PurchaseM02 = true;
                         break;
                     case 3:
@@ -779,17 +779,17 @@ public class GameSceneManager : MonoBehaviour {
                         // and 15 per second, that is 7200 × 15 = 108000. The hours are truncated
                         // to whole seconds before the multiply.
                         add_num2 = (ulong)((param2.EffectContents * 3600f)) * GameData.GetSECTotalTomatoValue();
-                        GameData.GetSaveLoadData().GetEventData().m_PurchaseMReserv03 = (ulong)(add_num2);
+                        GameData.GetSaveLoadData().GetEventData().m_PurchaseMReserv03 = add_num2;
                         GameData.GetSaveLoadData().GetCountData().m_PurchaseM03 = true;
                         break;
                     case 4:
                         add_num2 = (ulong)((param2.EffectContents * 3600f)) * GameData.GetSECTotalTomatoValue();
-                        GameData.GetSaveLoadData().GetEventData().m_PurchaseMReserv04 = (ulong)(add_num2);
+                        GameData.GetSaveLoadData().GetEventData().m_PurchaseMReserv04 = add_num2;
                         GameData.GetSaveLoadData().GetCountData().m_PurchaseM04 = true;
                         break;
                     case 5:
                         add_num2 = (ulong)((param2.EffectContents * 3600f)) * GameData.GetSECTotalTomatoValue();
-                        GameData.GetSaveLoadData().GetEventData().m_PurchaseMReserv05 = (ulong)(add_num2);
+                        GameData.GetSaveLoadData().GetEventData().m_PurchaseMReserv05 = add_num2;
                         GameData.GetSaveLoadData().GetCountData().m_PurchaseM05 = true;
                         break;
 

@@ -26,7 +26,7 @@ public class MenuTests
 	{
 		GameRun.StartPlaying();
 		GameRun.Run("click " + Bar + "FarmBtn", "wait 1");
-		Assert.Equal(13, Go(Menu + "FarmMenu/Scroll/Grid").transform.Cast<Transform>().Count());
+		Assert.Equal(SaveLoadData.GetUpgradeCntMax(), Go(Menu + "FarmMenu/Scroll/Grid").transform.Cast<Transform>().Count());
 		Assert.Equal(GameData.GetFarmParam(1).Name, Text(Farms, 1, "Info1"));
 		Assert.Equal("ー", Text(Farms, 1, "Info2"));
 		Assert.Equal("100", Text(Farms, 1, "Price2"));
@@ -97,7 +97,7 @@ public class MenuTests
 		ulong sec = GameData.GetFarSECTomatoValue(0, 10);
 		GameRun.Run("click " + Bar + "ShopBtn", "wait 1");
 		string grid = Menu + "ShopMenu/Tomato/Scroll/Grid";
-		Assert.Equal(50, Go(grid).transform.Cast<Transform>().Count());
+		Assert.Equal(SaveLoadData.GetItemCntMax(), Go(grid).transform.Cast<Transform>().Count());
 		Assert.Equal("item_open", Copy(grid, 0).FindChild("item").GetComponent<Image>().sprite.name);
 		Assert.Equal("item_lock", Copy(grid, 1).FindChild("item").GetComponent<Image>().sprite.name);
 
