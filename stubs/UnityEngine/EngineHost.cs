@@ -354,7 +354,7 @@ namespace UnityEngine
 			Time.Advance(deltaTime);
 			Input.BeginFrame();
 			RunStarts();
-			for (; s_FixedTime + 0.02f <= Time.s_Time + 1E-6; s_FixedTime += 0.02f)
+			for (; s_FixedTime + Time.s_FixedDelta <= Time.s_Time + 1E-6; s_FixedTime += Time.s_FixedDelta)
 			{
 				s_InFixed = true;
 				try { Broadcast("FixedUpdate"); } finally { s_InFixed = false; }

@@ -24,7 +24,8 @@ namespace UnityEngine
 	{
 		internal static double s_Time, s_Unscaled;
 		static float s_Delta, s_Smooth, s_Scale = 1f;
-		public static float deltaTime => Engine.s_InFixed ? 0.02f : s_Delta;
+		internal const float s_FixedDelta = 0.02f;
+		public static float deltaTime => Engine.s_InFixed ? s_FixedDelta : s_Delta;
 		public static float smoothDeltaTime => s_Smooth;
 		public static float time => (float)s_Time;
 		public static float timeScale { set => s_Scale = value < 0 ? 0 : value; }
